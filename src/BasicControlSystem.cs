@@ -2,14 +2,6 @@ using System.Collections.Generic;
 using System;
 using UnityEngine;
 
-public enum Face
-{
-    up,down,left,right
-}
-public enum Sp
-{
-    S,A,E,C,I,L
-}
 public class BasicControlSystem
 {
     private int oldtype = 999;

@@ -7,8 +7,8 @@ using UnityEngine.UI;
 /// write-back in Update.
 /// </summary>
 public class UI_Skill : MonoBehaviour {
-    public Material Gray;
-    public Material Normal;
+    public UnityEngine.Material Gray;
+    public UnityEngine.Material Normal;
     public GameObject SkillINF;
     public Text SkillText;
     private int Skillnow;
