@@ -258,7 +258,7 @@ public static class Scenes
         Box<BoxCollider2D>(house, 3, false);
         Rendered<NPC_SWITCH>(house).Switch_ID = 1;
         Child(house, "Roof").AddComponent<SpriteRenderer>();
-        Spawner("HumanSpawner", 4, 16, Human(), 2);
+        Spawner("HumanSpawner", 40, 4, Human(), 2);
         Spawner("ZombieSpawner", 16, 40, Zombie(), 3);
 
         Menu(canvas);

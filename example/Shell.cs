@@ -52,13 +52,13 @@ public class Shell
                 Host.SetKey(Key(w[1]), false);
                 break;
             case "drag":
-                GameObject joy = GameObject.Find("MUWAY");
+                GameObject joy = Found("MUWAY");
                 Vector2 pos = Scenes.JoystickRest + new Vector2(float.Parse(w[1]), float.Parse(w[2]));
                 Host.PointerDown(joy, pos);
                 Host.Drag(joy, pos);
                 break;
             case "drop":
-                Host.PointerUp(GameObject.Find("MUWAY"), Scenes.JoystickRest);
+                Host.PointerUp(Found("MUWAY"), Scenes.JoystickRest);
                 break;
             case "click":
                 Click(w[1], w.Length > 2 ? int.Parse(w[2]) : -1);
