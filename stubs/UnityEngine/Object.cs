@@ -136,7 +136,6 @@ namespace UnityEngine
         internal List<Component> components = new List<Component>();
         public Transform transform;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;

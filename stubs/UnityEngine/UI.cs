@@ -12,7 +12,6 @@ namespace UnityEngine.Events
         internal List<UnityAction> listeners = new List<UnityAction>();
 
         public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
 
         // Listeners in the order they were added.
         public void Invoke()
