@@ -80,7 +80,12 @@ public class JobTests
     {
         var p = Play.NewGame();
         var me = Play.Me;
-        Assert.Equal(8, Data.weapon.Length);
+        // Every table holds the rows shipped in src/Resources, with an icon for each row.
+        Assert.True(PublicResources.loaded);
+        Assert.Equal((8, 5, 5, 17, 12, 2, 5, 5, 5, 4, 24), (Data.weapon.Length, Data.helmet.Length, Data.ammor.Length, Data.food.Length,
+            Data.material.Length, Data.special.Length, Data.Cooks.Length, Data.Factory.Length, Data.Formula.Length, Data.Build.Length, Data.Skill.Length));
+        Assert.Equal((8, 5, 5, 17, 12, 2, 4), (PublicResources.ICON_WEAPON.Length, PublicResources.ICON_HELMET.Length, PublicResources.ICON_AMMOR.Length,
+            PublicResources.ICON_FOOD.Length, PublicResources.ICON_MATERIAL.Length, PublicResources.ICON_SPECIAL.Length, PublicResources.ICON_BUILDING.Length));
         Assert.Equal((2f, 1f, 2f), (me.sps, me.spa, me.spe));
         Assert.Equal((60f, 110f), (me.Heath, me.Stamina));
         Assert.Equal((0, 1, 1, 0, 1), (me.IS.weapons[0].number, me.IS.weapons[1].number, me.IS.weapons[2].number, me.IS.weapons[3].number, me.IS.weapons[4].number));
