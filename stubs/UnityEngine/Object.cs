@@ -39,18 +39,12 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object
         {
             if (original is GameObject g) return CloneTree(g) as T;
-            if (original is Component c)
-            {
-                var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
-                CloneTree(c.gameObject, map);
-                return map[c] as T;
-            }
-            throw new ArgumentException("the stand-in only instantiates game objects and components");
+            throw new ArgumentException("the stand-in only instantiates game objects");
         }
 
-        static GameObject CloneTree(GameObject g, Dictionary<Object, Object> map = null)
+        static GameObject CloneTree(GameObject g)
         {
-            map = map ?? new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
+            var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             GameObject root = CloneObject(g, null, map);
             root.name = g.name + "(Clone)";
             root.transform.local = g.transform.position;
