@@ -151,6 +151,8 @@ public class IO
             IO.PFx.SetBoolean("FIREBAR"+key, PL.FireBar);
             PlayerPrefs.SetFloat("EXP"+key, PL.Exp);
             PlayerPrefs.SetInt("LEVEL"+key, PL.Level);
+            PlayerPrefs.SetInt("SKILLPOINT"+key, PL.SkillPoint);
+            PlayerPrefs.SetInt("HARDLEVEL"+key, PL.HardLevel);
 
             // Loop bounds come from the Data tables while entries come from the inventory arrays.
             // Indices past 998 would overrun those arrays.
@@ -254,6 +256,8 @@ public class IO
             PL.FireBar = IO.PFx.GetBoolean("FIREBAR"+key);
             PL.Exp = PlayerPrefs.GetFloat("EXP"+key);
             PL.Level = PlayerPrefs.GetInt("LEVEL"+key);
+            PL.SkillPoint = PlayerPrefs.GetInt("SKILLPOINT"+key);
+            PL.HardLevel = PlayerPrefs.GetInt("HARDLEVEL"+key);
             for (int i = 0; i < Data.food.Length; i++)
             {
                 PL.me.bcs.IS.foods[i].empty = IO.PFx.GetBoolean("ITEMFOODABLE" + i +key);

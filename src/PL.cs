@@ -80,6 +80,7 @@ public class PL : MonoBehaviour
         Dark = false;
 
         Level = 1;
+        SkillPoint = 1;
         // Starting Exp of 52 is more than LVL2EXP(1) = 52 but less than LVL2EXP(2) = 104.
         Exp = 52;
 

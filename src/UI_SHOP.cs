@@ -254,9 +254,6 @@ public class UI_SHOP : MonoBehaviour {
                 Gprised = Data.ammor[Gid].Price;
                 break;
         }
-        // The stored sell value uses the buy rate too, while the sell price text shows base price
-        // / 2, so Buy pays Gprised / 2 which can differ from the displayed figure.
-        Gprised = (int)(Gprised * PL.me.bcs.SkillBuyRate);
         Update_Text();
     }
     public void Update_Text() {

@@ -3,8 +3,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Skill purchase panel. Data.Skill indices 0 to 5 are tied one-to-one to the player's sps, spa,
-/// spe, spc, spi and spl values, so reordering Data.Skill breaks both the load in Start and the
-/// write-back in Update.
+/// spe, spc, spi and spl values, so reordering Data.Skill breaks both the copy in Update and the
+/// write-back in LearnSkill.
 /// </summary>
 public class UI_Skill : MonoBehaviour {
     public UnityEngine.Material Gray;
@@ -15,19 +15,19 @@ public class UI_Skill : MonoBehaviour {
     public Image[] SkillIMG;
     // Use this for initialization
     void Start () {
-        // Copies saved levels into Data.Skill once; the float values are truncated by the int
-        // cast, so 3.9 becomes level 3.
+    }
+
+
+	// Update is called once per frame
+	void Update () {
+        // Copies the current stats into Data.Skill every frame; the float values are truncated by
+        // the int cast, so 3.9 becomes level 3.
         Data.Skill[0].Level=(int)PL.me.bcs.sps;
         Data.Skill[1].Level=(int)PL.me.bcs.spa;
         Data.Skill[2].Level=(int)PL.me.bcs.spe;
         Data.Skill[3].Level=(int)PL.me.bcs.spc;
         Data.Skill[4].Level=(int)PL.me.bcs.spi;
         Data.Skill[5].Level=(int)PL.me.bcs.spl;
-    }
-
-
-	// Update is called once per frame
-	void Update () {
 		// Assumes SkillIMG has no more entries than Data.Skill, otherwise indexing Data.Skill
 		// throws.
 		for(int i=0;i<SkillIMG.Length;i++)
@@ -40,17 +40,6 @@ public class UI_Skill : MonoBehaviour {
                 SkillIMG[i].material = Gray;
             }
         }
-
-        // Written back every frame, so any change to Data.Skill levels reaches the player stats
-        // without an explicit save step; edits made directly to PL.me.bcs are overwritten on the
-        // next frame.
-        PL.me.bcs.sps = Data.Skill[0].Level;
-        PL.me.bcs.spa = Data.Skill[1].Level;
-        PL.me.bcs.spe = Data.Skill[2].Level;
-        PL.me.bcs.spc = Data.Skill[3].Level;
-        PL.me.bcs.spi = Data.Skill[4].Level;
-        PL.me.bcs.spl = Data.Skill[5].Level;
-
 
         // Skillnow starts at 0, so the panel text always describes skill 0 until ResSkill picks
         // another.
@@ -586,5 +575,12 @@ public class UI_Skill : MonoBehaviour {
 
             }
         } 
+        // A learned stat skill raises the stat it stands for.
+        PL.me.bcs.sps = Data.Skill[0].Level;
+        PL.me.bcs.spa = Data.Skill[1].Level;
+        PL.me.bcs.spe = Data.Skill[2].Level;
+        PL.me.bcs.spc = Data.Skill[3].Level;
+        PL.me.bcs.spi = Data.Skill[4].Level;
+        PL.me.bcs.spl = Data.Skill[5].Level;
     }
 }

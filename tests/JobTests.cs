@@ -246,7 +246,7 @@ public class JobTests
         me.helmet = Data.helmet[3];
         me.weapon = Data.weapon[4];
         (me.eat, me.drink, me.sleep, me.Heath, me.spl) = (50, 40, 30, 20, 5);
-        (PL.FireBar, PL.Exp) = (true, 70);
+        (PL.FireBar, PL.Exp, PL.SkillPoint, PL.HardLevel) = (true, 70, 13, 3);
         Data.Switches[1] = true;
         Data.Skill[6].Level = 2;
         p.Do("click MenuBtn", "click TabItem", "click Food", "click ItemGrid 0", "click Assign", "click ScutRes 0", "click TabSystem", "click Save");
@@ -261,7 +261,7 @@ public class JobTests
             Assert.Equal((true, 3, 4), (m.Helmeted, m.helmet.id, m.weapon.id));
             Assert.Equal((50.0, 40.0, 30.0), (Math.Round(m.eat, 1), Math.Round(m.drink, 1), Math.Round(m.sleep, 1)));
             Assert.Equal((20f, 5f, 2f), (m.Heath, m.spl, m.sps));
-            Assert.Equal((true, 70f, "阿明"), (PL.FireBar, PL.Exp, PL.PlayerName));
+            Assert.Equal((true, 70f, "阿明", 13, 3), (PL.FireBar, PL.Exp, PL.PlayerName, PL.SkillPoint, PL.HardLevel));
             Assert.Equal((true, 2), (Data.Switches[1], Data.Skill[6].Level));
             Assert.Equal((0, 1), (UI_MENU.ResType[0], UI_MENU.ResID[0]));
             Assert.InRange((PL.time - saved).TotalSeconds, 0, 60);
@@ -269,7 +269,7 @@ public class JobTests
 
         p.Walk(100, 0, 30);
         me.IS.AddItem(ItemSystem.MATERIAL, 0, -7);
-        (me.eat, me.spl, PL.FireBar, Data.Switches[1], Data.Skill[6].Level) = (90, 1, false, false, 0);
+        (me.eat, me.spl, PL.FireBar, Data.Switches[1], Data.Skill[6].Level, PL.SkillPoint, PL.HardLevel) = (90, 1, false, false, 0, 0, 1);
         me.Helmeted = false;
         p.Do("click OK", "click Load");
         Assert.Equal("游戏读取完毕", Play.Message);
@@ -284,7 +284,7 @@ public class JobTests
     public void Job12_Skills_LearnCarryAndApplyIt()
     {
         var p = Play.NewGame();
-        p.Do("click MenuBtn", "click TabSkill", "click Skill6");
+        p.Do("click MenuBtn", "click TabSystem", "click Save", "click OK", "click TabSkill", "click Skill6");
         Assert.StartsWith("负重\n\n提高可以背负的重量。\n当前等级：0\n学习需求：力量等级达到1\n学习需要技能点：1\n可用技能点：1", Play.Text("SkillText"));
         Assert.Equal(121, Play.Me.MaxCarry());
         p.Do("click Learn", "frames 1");
@@ -292,6 +292,12 @@ public class JobTests
         Assert.Contains("当前等级：1", Play.Text("SkillText"));
         p.Do("click MenuClose", "frames 2");
         Assert.Equal(140, Play.Me.MaxCarry());
+        // A point added on the state page outlasts the skill page; a load then brings back the saved stats.
+        PL.SkillPoint = 1;
+        p.Do("click MenuBtn", "click AddE", "click TabSkill");
+        Assert.Equal(3f, Play.Me.spe);
+        p.Do("click TabSystem", "click Load", "click OK", "click TabSkill");
+        Assert.Equal((2f, 2f), (Play.Me.sps, Play.Me.spe));
     }
 
     [Fact]

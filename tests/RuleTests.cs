@@ -242,6 +242,11 @@ public class RuleTests
         Data.Skill[18].Level = 1;
         p.Do("click OK", "frames 1", "click Goods 7", "click BuyBtn");
         Assert.Equal(("物品购买成功", 1, 1), (Play.Message, b.IS.materials[11].number, b.IS.weapons[4].number));
+        // The bargaining skill lowers buying prices only: the pickaxe's sale pays the price shown.
+        p.Do("click OK", "click SellGrid 4");
+        Assert.Contains("出售价格：10变异晶体", Play.Text("ShopDetail"));
+        p.Do("click BuyBtn");
+        Assert.Equal((0, 11), (b.IS.weapons[2].number, b.IS.materials[11].number));
     }
 
     [Fact]
@@ -394,6 +399,11 @@ public class RuleTests
         PL.Exp += 1;
         p.Do("frames 3");
         Assert.Equal(10, PL.Level);
+        // A new game after a death in the same run starts again at level 1 with one skill point.
+        Play.Me.Heath = 0;
+        p.Do("frames 2", "click BackBtn", "frames 2");
+        p.Do("click NewGameBtn", "click spsp", "click spep", "type IF 阿明", "click StartBtn", "frames 5");
+        Assert.Equal(("World00", 1, 1), (Host.SceneName, PL.Level, PL.SkillPoint));
     }
 
     [Fact]
