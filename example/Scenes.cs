@@ -281,15 +281,18 @@ public static class Scenes
         Child(pl, "Fire").AddComponent<SpriteRenderer>();
     }
 
-    // ROIT thrusts (its trigger is on while the Animator plays), AEX swings round.
+    // ROIT thrusts (its trigger is on while the Animator plays), AEX swings round. Hitboxes are on
+    // layer 0: the scripts read the fighters' layers (8, 9, 11) from their bodies only.
     static void Weapons(GameObject g)
     {
         var roit = Child(g, "ROIT");
+        roit.layer = 0;
         Rendered<RoitAtk>(roit);
         roit.AddComponent<Animator>();
         roit.AddComponent<AudioSource>();
         Box<BoxCollider2D>(roit, 2.2f, true).enabled = false;
         var aex = Child(g, "AEX");
+        aex.layer = 0;
         Rendered<Aex>(aex);
         aex.AddComponent<AudioSource>();
         Box<PolygonCollider2D>(aex, 4, true).enabled = false;
@@ -324,6 +327,7 @@ public static class Scenes
         z.AddComponent<AI_Zombie>();
         Bars(z);
         var roit = Child(z, "ROIT");
+        roit.layer = 0;
         Rendered<RoitAtk>(roit);
         roit.AddComponent<Animator>();
         roit.AddComponent<AudioSource>();

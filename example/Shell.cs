@@ -60,6 +60,14 @@ public class Shell
             case "drop":
                 Host.PointerUp(Found("MUWAY"), Scenes.JoystickRest);
                 break;
+            case "touch":
+                Host.PointerDown(Found(w[1]), Vector2.zero);
+                Frames(1);
+                break;
+            case "untouch":
+                Host.PointerUp(Found(w[1]), Vector2.zero);
+                Frames(1);
+                break;
             case "click":
                 Click(w[1], w.Length > 2 ? int.Parse(w[2]) : -1);
                 break;
@@ -76,9 +84,10 @@ public class Shell
                     Out.WriteLine(l.TrimEnd('\n'));
                 break;
             case "show":
-                GameObject g = Host.FindAny(w[1]);
+                string name = string.Join(" ", w, 1, w.Length - 1);
+                GameObject g = Host.FindAny(name);
                 if (g == null)
-                    Out.WriteLine("no object " + w[1]);
+                    Out.WriteLine("no object " + name);
                 else
                     Show(g, "");
                 break;
@@ -155,7 +164,7 @@ public class Shell
         if (text != null)
             s += " text \"" + text.text.TrimEnd('\n').Replace("\n", " | ") + "\"";
         var image = g.GetComponent<Image>();
-        if (image != null && image.sprite != null)
+        if (image != null)
             s += " image " + Name(image.sprite) + " " + Col(image.color);
         var sr = g.GetComponent<SpriteRenderer>();
         if (sr != null)

@@ -132,7 +132,7 @@ public class JobTests
         Assert.InRange(bag.materials[0].number, 3, 4);
         Assert.False(Play.Go("Tree").GetComponent<SpriteRenderer>().enabled);
         p.WalkTo(14, 16);
-        p.Do("frames 90", "hold A", "frames 3", "release A", "frames 30");
+        p.Do("frames 90", "touch BtnA", "frames 3", "untouch BtnA", "frames 30");
         Assert.InRange(bag.materials[8].number, 1, 2);
         Assert.False(Play.Go("Grass").GetComponent<SpriteRenderer>().enabled);
         p.Do("frames 90");
@@ -180,6 +180,7 @@ public class JobTests
         PL.me.transform.position = new Vector3(16, 16, 0);
         p.Do("frames 610");
         Assert.Equal((2, 3), (Play.Shown("HumanSpawner"), Play.Shown("ZombieSpawner")));
+        Assert.Empty(Host.Errors);
 
         Play.Me.Heath = 0;
         p.Do("frames 2");
@@ -307,7 +308,7 @@ public class JobTests
         var bag = Play.Me.IS;
         p.WalkTo(23, 16);
         Assert.Equal("您好！客人，需要点什么吗？", Play.Go("Shopkeeper").transform.FindChild("Text").GetComponent<TextMesh>().text);
-        p.Do("key E");
+        p.Do("touch BtnE", "untouch BtnE");
         Assert.True(Play.Go("ShopPanel").activeSelf);
         Assert.Equal((11, 5), (Play.Shown("Goods"), Play.Shown("SellGrid")));
         p.Do("click Goods 0", "click BuyBtn");
