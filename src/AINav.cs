@@ -176,7 +176,7 @@ public class AINav
             {
                 ss = DustMath.Dis(hate.sr.transform.position, transform.position);
                 if (hate.sr.gameObject.layer == BlockLayer)
-                { hate = null; if (!NoFriendly) { Friendly = true; } }
+                { hate = null; ss = 10f; if (!NoFriendly) { Friendly = true; } }
             }
         }
         // Clearing atk here lets AtkState act once in each frame.

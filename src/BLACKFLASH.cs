@@ -14,10 +14,12 @@ public class BLACKFLASH : MonoBehaviour {
     public static void Drak()
     {
         dark = true;
+        ight = false;
     }
     public static void Light()
     {
         ight = true;
+        dark = false;
     }
     void Update () {
         float f = flash.color.a;

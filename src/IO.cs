@@ -102,11 +102,9 @@ public class IO
         /// </summary>
         public static void Write(string key)
         {
-            // Skill levels carry no slot key, so every slot shares one set and saving any slot
-            // overwrites it.
             for (int i = 0; i < Data.Skill.Length; i++)
             {
-                PlayerPrefs.SetInt("SKILLLVL"+i, Data.Skill[i].Level);
+                PlayerPrefs.SetInt("SKILLLVL"+i+key, Data.Skill[i].Level);
             }
             IO.PFx.SetVector3("PLLOCATION"+key,PL.me.transform.position);
             IO.PFx.SetVector3("CAMERA"+key, Camera.main.transform.position);
@@ -207,7 +205,7 @@ public class IO
         {
             for (int i = 0; i < Data.Skill.Length; i++)
             {
-                Data.Skill[i].Level = PlayerPrefs.GetInt("SKILLLVL"+i);
+                Data.Skill[i].Level = PlayerPrefs.GetInt("SKILLLVL"+i+key);
             }
             // A slot without a saved position loads at the origin, because missing floats read as
             // 0.

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Process-wide cache of sprites, sounds and parsed data tables, filled once by LoadResources and
@@ -165,11 +166,10 @@ public class PublicResources
             skk.Dtype = ls[1];
             skk.Name = ls[2];
             skk.INF= ls[3];
-            // float.Parse uses the current culture, so a locale with ',' as decimal separator
-            // misreads these values.
-            skk.L1=float.Parse(ls[4]);
-            skk.L2 = float.Parse(ls[5]);
-            skk.L3 = float.Parse(ls[6]);
+            // The tables write decimals with '.', so they are read the same under every locale.
+            skk.L1=float.Parse(ls[4], CultureInfo.InvariantCulture);
+            skk.L2 = float.Parse(ls[5], CultureInfo.InvariantCulture);
+            skk.L3 = float.Parse(ls[6], CultureInfo.InvariantCulture);
 
             sk.Add(skk);
         }
@@ -334,7 +334,7 @@ public class PublicResources
         Data.special = sls.ToArray();
     }
     /// <summary>
-    /// Weapon rows need 9 columns; weight and atktime use culture-dependent float parsing.
+    /// Weapon rows need 9 columns; weight and atktime are decimals.
     /// </summary>
     static void LoadWeapon()
     {
@@ -349,12 +349,12 @@ public class PublicResources
             Weapon cw = new Weapon();
             cw.id = int.Parse(ls[0]);
             cw.name = ls[1];
-            cw.weight = float.Parse(ls[2]);
+            cw.weight = float.Parse(ls[2], CultureInfo.InvariantCulture);
             cw.atk = int.Parse(ls[3]);
             cw.sta = int.Parse(ls[4]);
             cw.type = ls[5];
             cw.TextureIndex = int.Parse(ls[6]);
-            cw.atktime = float.Parse(ls[7]);
+            cw.atktime = float.Parse(ls[7], CultureInfo.InvariantCulture);
             cw.Price = int.Parse(ls[8]);
             cwls.Add(cw);
 
@@ -379,7 +379,7 @@ public class PublicResources
             Helmet cw = new Helmet();
             cw.id = int.Parse(ls[0]);
             cw.name = ls[1];
-            cw.weight = float.Parse(ls[2]);
+            cw.weight = float.Parse(ls[2], CultureInfo.InvariantCulture);
             cw.NeedLevel= int.Parse(ls[3]);
             cw.sps = int.Parse(ls[4]);
             cw.spa = int.Parse(ls[5]);
@@ -407,7 +407,7 @@ public class PublicResources
             Ammor cw = new Ammor();
             cw.id = int.Parse(ls[0]);
             cw.name = ls[1];
-            cw.weight = float.Parse(ls[2]);
+            cw.weight = float.Parse(ls[2], CultureInfo.InvariantCulture);
             cw.NeedLevel = int.Parse(ls[3]);
             cw.sps = int.Parse(ls[4]);
             cw.spa = int.Parse(ls[5]);
@@ -437,7 +437,7 @@ public class PublicResources
             Food cw = new Food();
             cw.id = int.Parse(ls[0]);
             cw.name = ls[1];
-            cw.weight = float.Parse(ls[2]);
+            cw.weight = float.Parse(ls[2], CultureInfo.InvariantCulture);
             cw.heath = int.Parse(ls[3]);
             cw.hungry = int.Parse(ls[4]);
             cw.disty = int.Parse(ls[5]);
@@ -472,7 +472,7 @@ public class PublicResources
             Material cw = new Material();
             cw.id = int.Parse(ls[0]);
             cw.name = ls[1];
-            cw.weight = float.Parse(ls[2]);
+            cw.weight = float.Parse(ls[2], CultureInfo.InvariantCulture);
             cw.Price = int.Parse(ls[3]);
             cwls.Add(cw);
         }

@@ -63,9 +63,10 @@ public class Teleport : MonoBehaviour
 
     private void Update()
     {
-        if (inside == true && MUBTN.E)
+        if (inside == true && MUBTN.E && (Noface == true || PL.me.bcs.face == FaceRequied))
         {
-            // Cleared at once so a single E press starts only one teleport.
+            // Cleared at once so a single E press starts only one teleport; a press with the wrong
+            // facing leaves the door ready.
             inside = false;
             if (Noface == true)
             {

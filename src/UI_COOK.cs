@@ -130,6 +130,7 @@ public class UI_COOK : MonoBehaviour {
 			now.CookList.Remove (now.CookList [cookid]);
 		}
 		Updata_Lpp ();
+		Cook_Pick (cid);
 	}
 
 	/// <summary>

@@ -127,6 +127,7 @@ public class UI_Factory : MonoBehaviour {
 			now.FactList.Remove (now.FactList [factid]);
 		}
 		Updata_Lpp ();
+		Fact_Pick (cid);
 	}
 	
 	/// <summary>

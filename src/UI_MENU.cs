@@ -169,7 +169,7 @@ public class UI_MENU : MonoBehaviour
 			MessageBox.Show("该物品无法使用！");
 			break;
 		case 2:
-			if (this.SelectItemID == 0)
+			if (this.SelectItemID == 0 && Data.special[0].isHave)
 			{
 				UI_DataRead.show(PublicResources.TIPS);
 			}
@@ -199,6 +199,12 @@ public class UI_MENU : MonoBehaviour
 			}
 			break;
 		case 4:
+			// Only a helmet in the bag is put on or taken off: opening the category resets the
+			// selection to 0, which may be a helmet the player lacks. The same holds for armour.
+			if (PL.me.bcs.IS.helmets[this.SelectItemID].number <= 0)
+			{
+				break;
+			}
 			if (PL.me.bcs.Helmeted)
 			{
 				// If the helmet is already worn, selecting it again removes it and hides the
@@ -226,6 +232,10 @@ public class UI_MENU : MonoBehaviour
 			}
 			break;
 		case 5:
+			if (PL.me.bcs.IS.ammors[this.SelectItemID].number <= 0)
+			{
+				break;
+			}
 			if (PL.me.bcs.Ammored)
 			{
 				if (this.SelectItemID == PL.me.bcs.ammor.id)

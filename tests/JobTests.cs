@@ -180,6 +180,12 @@ public class JobTests
         PL.me.transform.position = new Vector3(16, 16, 0);
         p.Do("frames 610");
         Assert.Equal((2, 3), (Play.Shown("HumanSpawner"), Play.Shown("ZombieSpawner")));
+        // A zombie bitten by another zombie 4 units off drops it (its own layer) while the player walks.
+        var zombies = Play.Units<AI_Zombie>("ZombieSpawner");
+        zombies[1].transform.position = zombies[0].transform.position + new Vector3(4, 0, 0);
+        zombies[1].Hit(1, zombies[0].bcs);
+        p.Do("drag 100 0", "frames 3", "drop");
+        Assert.Null(zombies[1].bcs.ai.hate);
         Assert.Empty(Host.Errors);
 
         Play.Me.Heath = 0;
@@ -222,6 +228,9 @@ public class JobTests
         Assert.Equal((4, "卸下"), (me.weapon.id, Play.Label("Use")));
         p.Do("click Use");
         Assert.Equal(0, me.weapon.id);
+        // The category starts at id 0, a helmet (and an armour) the player lacks: Use puts nothing on.
+        p.Do("click Helmet", "click Use", "click Ammor", "click Use");
+        Assert.Equal((false, false), (me.Helmeted, me.Ammored));
         p.Do("click Helmet", "click ItemGrid 0", "click Use");
         Assert.Equal((true, 3, 90f), (me.Helmeted, me.helmet.id, me.MaxHeath()));
         p.Do("click Use");
@@ -272,6 +281,8 @@ public class JobTests
         me.IS.AddItem(ItemSystem.MATERIAL, 0, -7);
         (me.eat, me.spl, PL.FireBar, Data.Switches[1], Data.Skill[6].Level, PL.SkillPoint, PL.HardLevel) = (90, 1, false, false, 0, 0, 1);
         me.Helmeted = false;
+        // Another slot keeps its own skill levels.
+        IO.IOPlayer.Write("001");
         p.Do("click OK", "click Load");
         Assert.Equal("游戏读取完毕", Play.Message);
         Check();
@@ -343,6 +354,10 @@ public class JobTests
         Assert.Equal(("完成", "拿取食物"), (Play.Label("CookQueue", 0), Play.Label("CookAct")));
         p.Do("click CookAct");
         Assert.Equal((1, 0), (bag.foods[5].number, Play.Shown("CookQueue")));
+        // The collected entry is gone: the button goes back to the recipe picked last.
+        Assert.Equal("加入列队", Play.Label("CookAct"));
+        p.Do("click CookAct");
+        Assert.Equal("材料不足。", Play.Message);
     }
 
     [Fact]
@@ -362,6 +377,9 @@ public class JobTests
         Assert.Equal(("完成", "拿取材料"), (Play.Label("FactQueue", 0), Play.Label("FactAct")));
         p.Do("click FactAct");
         Assert.Equal((1, 0), (bag.materials[4].number, Play.Shown("FactQueue")));
+        Assert.Equal("加入列队", Play.Label("FactAct"));
+        p.Do("click FactAct");
+        Assert.Equal("材料不足。", Play.Message);
     }
 
     [Fact]
@@ -425,8 +443,13 @@ public class JobTests
         Assert.Equal(new Vector3(40, 40, -1), Camera.main.transform.position);
         Assert.Equal((false, false, false), (PL.me.Freeze, PL.AlwaysLight, PL.Dark));
         Assert.Equal(0, Play.Go("Flash").GetComponent<Image>().color.a);
-        p.Do("key E", "frames 200");
+        p.Do("key E", "frames 100");
         Assert.Equal(new Vector3(28, 12, 0), PL.me.transform.position);
+        // The door used again while the screen still fades in: it goes black again first.
+        p.Do("key E", "frames 30");
+        Assert.Equal(1, Play.Go("Flash").GetComponent<Image>().color.a);
+        p.Do("frames 200");
+        Assert.Equal(new Vector3(40, 40, 0), PL.me.transform.position);
     }
 
     [Fact]

@@ -204,7 +204,12 @@ public class RuleTests
     [Fact]
     public void Parsers_SkillWithoutHeaderAndIngredientTriples()
     {
-        new Play();
+        // The tables read the same under a locale that writes decimals with a comma.
+        var culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try { new Play(); }
+        finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+        Assert.Equal((3f, 0.8f), (Data.weapon[1].weight, Data.weapon[1].atktime));
         Assert.Equal(24, Data.Skill.Length);
         Assert.Equal(("B", "S", "力量"), (Data.Skill[0].Type, Data.Skill[0].Dtype, Data.Skill[0].Name));
         Assert.Equal(("省力", 0.9f, 0.8f, 0.7f), (Data.Skill[23].Name, Data.Skill[23].L1, Data.Skill[23].L2, Data.Skill[23].L3));
@@ -428,7 +433,7 @@ public class RuleTests
     }
 
     [Fact]
-    public void Teleport_FacingRuleOncePerEntry()
+    public void Teleport_WrongFacingKeepsTheDoorReady()
     {
         var p = Play.NewGame();
         p.WalkTo(28, 16);
@@ -437,14 +442,10 @@ public class RuleTests
         Assert.Equal(Face.up, Play.Me.face);
         p.Do("key E", "frames 120");
         Assert.InRange(PL.me.transform.position.y, 12.3f, 12.5f);
-        // That press used up this entry: facing down now does nothing until the player comes back in.
+        Assert.False(PL.me.Freeze);
+        // That press used nothing up: facing down, the next press goes through without leaving the door.
         p.Walk(0, -100, 2);
         Assert.Equal(Face.down, Play.Me.face);
-        p.Do("key E", "frames 120");
-        Assert.InRange(PL.me.transform.position.x, 27.9f, 28.1f);
-        Assert.False(PL.me.Freeze);
-        p.WalkTo(28, 14);
-        p.WalkTo(28, 12);
         p.Do("key E", "frames 120");
         Assert.Equal(At(40, 40), PL.me.transform.position);
     }
