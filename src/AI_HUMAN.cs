@@ -80,11 +80,14 @@ public class AI_HUMAN : MonoBehaviour {
     {
         AI.Update();
         // Death is checked every physics step after the AI update. Experience goes only to the
-        // object named "PL" that it holds a grudge against.
+        // object named "PL" that it holds a grudge against, once.
         if(bcs.Heath<=0)
         {
             HideBlood();
             Destroy(gameObject);
+            // Destroy waits for the end of the frame; disabling stops the later physics steps of
+            // this frame from paying the experience again.
+            enabled = false;
             if (AI.hate != null)
             {
                 if (AI.hate.sr.gameObject.name == "PL")

@@ -53,7 +53,7 @@ public class NPC_SHOP : UI_Show {
         }
 
         // Mirrored with negative x scale; the text gets the opposite sign so it stays readable.
-        if (PL.me.transform.position.x > transform.position.x)
+        if (PL.me != null && PL.me.transform.position.x > transform.position.x)
         {
             transform.localScale = new Vector3(1, 1, 1);
             tm.transform.localScale = new Vector3(0.1f, 0.1f, 1);

@@ -98,7 +98,7 @@ public class RoitAtk : MonoBehaviour {
     {
         if (collision != null)
         {
-            audios.clip = PublicResources.Hit;
+            audios.clip = iszombie ? PublicResources.Bite : PublicResources.Hit;
             if (audios.isPlaying == false)
             {
                 audios.Play();

@@ -531,9 +531,9 @@ public class UI_SHOP : MonoBehaviour {
                             PL.me.bcs.IS.AddItem(Gtype, Gid, -1);
                             PL.me.bcs.IS.AddItem(ItemSystem.MATERIAL, 11, Gprised / 2);
                             MessageBox.Show("物品出售成功");
-                            // If the sold weapon's id matches the equipped one it falls back to
-                            // Data.weapon[0], even when copies remain.
-                            if (PL.me.bcs.weapon.id == Gid && Gtype == 3)
+                            // Selling the last copy of the equipped weapon falls back to
+                            // Data.weapon[0].
+                            if (PL.me.bcs.weapon.id == Gid && Gtype == 3 && PL.me.bcs.IS.weapons[Gid].number <= 0)
                                 PL.me.bcs.weapon = Data.weapon[0];
                         }
                     }

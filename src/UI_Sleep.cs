@@ -70,16 +70,15 @@ public class UI_Sleep : MonoBehaviour
 
     void lg()
     {
-        // The cap is applied on the tick after the value passes 100, so it can briefly overshoot
-        // by one step.
+        // Each step is capped as it is added, so neither value passes its maximum.
         if (PL.me.bcs.sleep > 100)
             PL.me.bcs.sleep = 100;
         else
-            PL.me.bcs.sleep += 10 / 60f;
+            PL.me.bcs.sleep = System.Math.Min(PL.me.bcs.sleep + 10 / 60f, 100);
         if (PL.me.bcs.Heath > PL.me.bcs.MaxHeath())
             PL.me.bcs.Heath = PL.me.bcs.MaxHeath();
         else
-            PL.me.bcs.Heath += 20 / 60f;
+            PL.me.bcs.Heath = System.Math.Min(PL.me.bcs.Heath + 20 / 60f, PL.me.bcs.MaxHeath());
         // Thirst and hunger drop 12 and 8 per rested hour and are clamped at 0.
         PL.me.bcs.drink -= 12 / 60f;
         PL.me.bcs.eat -= 8 / 60f;
