@@ -193,7 +193,7 @@ public class UI_MENU : MonoBehaviour
 			{
 				PL.me.bcs.weapon = Data.weapon[0];
 			}
-			else
+			else if (this.SelectItemID == 0 || PL.me.bcs.IS.weapons[this.SelectItemID].number > 0)
 			{
 				PL.me.bcs.weapon = Data.weapon[this.SelectItemID];
 			}
@@ -925,7 +925,8 @@ public class UI_MENU : MonoBehaviour
 
 	/// <summary>
 	/// Discards one of the selected item by adding -1. Special items cannot be discarded, and
-	/// helmets and armour have no branch here.
+	/// helmets and armour have no branch here. Discarding the last copy of the held weapon puts
+	/// it away.
 	/// </summary>
 	public void I_XH()
 	{
@@ -942,6 +943,10 @@ public class UI_MENU : MonoBehaviour
 			break;
 		case 3:
 			PL.me.bcs.IS.AddItem(ItemSystem.WEAPON, this.SelectItemID, -1);
+			if (PL.me.bcs.weapon.id == this.SelectItemID && PL.me.bcs.IS.weapons[this.SelectItemID].number <= 0)
+			{
+				PL.me.bcs.weapon = Data.weapon[0];
+			}
 			break;
 		}
 		if (this.allitem)

@@ -237,8 +237,11 @@ public class JobTests
         Assert.False(me.Helmeted);
         p.Do("click Ammor", "click ItemGrid 0", "click Use");
         Assert.Equal((true, 3), (me.Ammored, me.ammor.id));
-        p.Do("click Weapon", "click ItemGrid 1", "click Discard");
-        Assert.Equal((0, 2), (me.IS.weapons[2].number, Play.Shown("ItemGrid")));
+        // The held pickaxe discarded is put away, and Use then cannot take it up again.
+        p.Do("click Weapon", "click ItemGrid 1", "click Use", "click Discard");
+        Assert.Equal((0, 2, 0), (me.IS.weapons[2].number, Play.Shown("ItemGrid"), me.weapon.id));
+        p.Do("click Use");
+        Assert.Equal(0, me.weapon.id);
         p.Do("click MenuClose");
         Assert.Equal(1, Time.timeScale);
     }
