@@ -63,13 +63,13 @@ public class Teleport : MonoBehaviour
 
     private void Update()
     {
-        if (inside == true && MUBTN.E && (Noface == true || PL.me.bcs.face == FaceRequied))
+        if (inside == true && MUBTN.E)
         {
-            // Cleared at once so a single E press starts only one teleport; a press with the wrong
-            // facing leaves the door ready.
-            inside = false;
+            // Cleared as a teleport starts so a single E press starts only one; a press with the
+            // wrong facing leaves the door ready.
             if (Noface == true)
             {
+                inside = false;
                 PL.me.Freeze = true;
                 BLACKFLASH.Drak();
                 Invoke("STEPONE", 1f);
@@ -77,6 +77,7 @@ public class Teleport : MonoBehaviour
             }
             else if (PL.me.bcs.face == FaceRequied)
             {
+                inside = false;
                 PL.me.Freeze = true;
                 BLACKFLASH.Drak();
                 Invoke("STEPONE", 1f);
