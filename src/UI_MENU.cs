@@ -53,7 +53,7 @@ public class UI_MENU : MonoBehaviour
 		this.Cut_Text = new Text[6];
 		this.Cut_Image = new Image[6];
 		// Quick-slot buttons are square, sized to the bar height less 10 pixels of margin.
-		float num = this.scut.GetComponent<RectTransform>().rect.height - 10f;
+		float size = this.scut.GetComponent<RectTransform>().rect.height - 10f;
 		for (int i = 0; i < 6; i++)
 		{
 			if (!PL.loadfile)
@@ -62,38 +62,38 @@ public class UI_MENU : MonoBehaviour
 				// sets a slot back to 99 once its item runs out.
 				UI_MENU.ResType[i] = 99;
 			}
-			GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.OrgBTN.gameObject);
-			gameObject.transform.SetParent(this.scut_res);
-			gameObject.transform.FindChild("Text").GetComponent<Text>().text = (i + 1).ToString();
+			GameObject button = UnityEngine.Object.Instantiate<GameObject>(this.OrgBTN.gameObject);
+			button.transform.SetParent(this.scut_res);
+			button.transform.FindChild("Text").GetComponent<Text>().text = (i + 1).ToString();
 			// Copy the loop index so each button's listener keeps its own slot number and does not
 			// share the final value of i.
 			int id = i;
-			gameObject.GetComponent<Button>().onClick.AddListener(delegate
+			button.GetComponent<Button>().onClick.AddListener(delegate
 			{
 				this.rescut(id);
 			});
-			gameObject = UnityEngine.Object.Instantiate<GameObject>(this.ScutORG.gameObject);
-			gameObject.transform.SetParent(this.scut);
-			gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(num, num);
-			gameObject.transform.FindChild("Text").GetComponent<Text>().text = string.Empty;
-			gameObject.GetComponent<Button>().onClick.AddListener(delegate
+			button = UnityEngine.Object.Instantiate<GameObject>(this.ScutORG.gameObject);
+			button.transform.SetParent(this.scut);
+			button.GetComponent<RectTransform>().sizeDelta = new Vector2(size, size);
+			button.transform.FindChild("Text").GetComponent<Text>().text = string.Empty;
+			button.GetComponent<Button>().onClick.AddListener(delegate
 			{
 				this.cutuse(id);
 			});
-			this.Cut_Text[i] = gameObject.transform.FindChild("Text").GetComponent<Text>();
-			this.Cut_Image[i] = gameObject.GetComponent<Image>();
+			this.Cut_Text[i] = button.transform.FindChild("Text").GetComponent<Text>();
+			this.Cut_Image[i] = button.GetComponent<Image>();
 		}
-		this.BSystem.onClick.AddListener(new UnityAction(this.SystemShow));
-		this.BState.onClick.AddListener(new UnityAction(this.StateShow));
-		this.Item_sy.onClick.AddListener(new UnityAction(this.I_SY));
-		this.Item_xh.onClick.AddListener(new UnityAction(this.I_XH));
-		this.Item_zc.onClick.AddListener(new UnityAction(this.ZC));
-		this.Item_food.onClick.AddListener(new UnityAction(this.I_FOOD));
-		this.Item_material.onClick.AddListener(new UnityAction(this.I_MATERIAL));
-		this.Item_special.onClick.AddListener(new UnityAction(this.I_SPECIAL));
-		this.Item_Weapon.onClick.AddListener(new UnityAction(this.I_WEAPON));
-		this.Item_Head.onClick.AddListener(new UnityAction(this.I_HEAD));
-		this.Item_Ammor.onClick.AddListener(new UnityAction(this.I_AMMOR));
+		this.BSystem.onClick.AddListener(this.SystemShow);
+		this.BState.onClick.AddListener(this.StateShow);
+		this.Item_sy.onClick.AddListener(this.I_SY);
+		this.Item_xh.onClick.AddListener(this.I_XH);
+		this.Item_zc.onClick.AddListener(this.ZC);
+		this.Item_food.onClick.AddListener(this.I_FOOD);
+		this.Item_material.onClick.AddListener(this.I_MATERIAL);
+		this.Item_special.onClick.AddListener(this.I_SPECIAL);
+		this.Item_Weapon.onClick.AddListener(this.I_WEAPON);
+		this.Item_Head.onClick.AddListener(this.I_HEAD);
+		this.Item_Ammor.onClick.AddListener(this.I_AMMOR);
 		// Grid cells are square, one sixteenth of the screen width. GetH row counts are multiplied
 		// by this same W, so the two must stay in step.
 		this.W = Screen.width / 16;
@@ -386,13 +386,13 @@ public class UI_MENU : MonoBehaviour
 	public void ItemShow()
 	{
 		this.allitem = false;
-		bool flag = true;
-		int num = Screen.height / 16;
-		foreach (Transform transform in this.itempp)
+		bool noneShown = true;
+		int cellHeight = Screen.height / 16;
+		foreach (Transform child in this.itempp)
 		{
-			UnityEngine.Object.Destroy(transform.gameObject);
+			UnityEngine.Object.Destroy(child.gameObject);
 		}
-		int num2 = 0;
+		int shownCount = 0;
 		switch (this.showtype)
 		{
 		case 0:
@@ -400,15 +400,15 @@ public class UI_MENU : MonoBehaviour
 			{
 				if (!PL.me.bcs.IS.foods[i].empty)
 				{
-					GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.OrgBTN.gameObject);
-					gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0f, (float)num);
-					gameObject.transform.SetParent(this.itempp);
-					gameObject.GetComponent<Image>().sprite = PublicResources.ICON_FOOD[i];
-					gameObject.GetComponent<Image>().color = Color.white;
-					gameObject.transform.FindChild("Text").GetComponent<Text>().text = "x" + PL.me.bcs.IS.foods[i].number;
-					gameObject.transform.FindChild("Text").GetComponent<Text>().color = this.TextColor;
+					GameObject cell = UnityEngine.Object.Instantiate<GameObject>(this.OrgBTN.gameObject);
+					cell.GetComponent<RectTransform>().sizeDelta = new Vector2(0f, cellHeight);
+					cell.transform.SetParent(this.itempp);
+					cell.GetComponent<Image>().sprite = PublicResources.ICON_FOOD[i];
+					cell.GetComponent<Image>().color = Color.white;
+					cell.transform.FindChild("Text").GetComponent<Text>().text = "x" + PL.me.bcs.IS.foods[i].number;
+					cell.transform.FindChild("Text").GetComponent<Text>().color = this.TextColor;
 					int id = i;
-					gameObject.GetComponent<Button>().onClick.AddListener(delegate
+					cell.GetComponent<Button>().onClick.AddListener(delegate
 					{
 						this.Item_Select(id);
 					});
@@ -416,180 +416,180 @@ public class UI_MENU : MonoBehaviour
 					// created, only inactive, so they take up no grid space.
 					if (PL.me.bcs.IS.foods[i].number > 0)
 					{
-						num2++;
-						gameObject.SetActive(true);
-						flag = false;
+						shownCount++;
+						cell.SetActive(true);
+						noneShown = false;
 					}
 					else
 					{
-						gameObject.SetActive(false);
+						cell.SetActive(false);
 					}
 				}
 			}
 			// The content height is the row count from GetH times the cell size W. Only entries
 			// with a positive count are counted, so hidden zero-count entries take no rows.
-			this.itempp.GetComponent<RectTransform>().sizeDelta = new Vector2(0f, (float)(this.GetH(num2) * this.W));
+			this.itempp.GetComponent<RectTransform>().sizeDelta = new Vector2(0f, this.GetH(shownCount) * this.W);
 			break;
 		case 1:
-			for (int j = 0; j < PL.me.bcs.IS.materials.Length; j++)
+			for (int i = 0; i < PL.me.bcs.IS.materials.Length; i++)
 			{
-				if (!PL.me.bcs.IS.materials[j].empty)
+				if (!PL.me.bcs.IS.materials[i].empty)
 				{
-					GameObject gameObject2 = UnityEngine.Object.Instantiate<GameObject>(this.OrgBTN.gameObject);
-					gameObject2.GetComponent<RectTransform>().sizeDelta = new Vector2(0f, (float)num);
-					gameObject2.transform.SetParent(this.itempp);
-					gameObject2.transform.FindChild("Text").GetComponent<Text>().text = "x" + PL.me.bcs.IS.materials[j].number;
-					gameObject2.transform.FindChild("Text").GetComponent<Text>().color = this.TextColor;
-					int id2 = j;
-					gameObject2.GetComponent<Image>().sprite = PublicResources.ICON_MATERIAL[j];
-					gameObject2.GetComponent<Image>().color = Color.white;
-					gameObject2.GetComponent<Button>().onClick.AddListener(delegate
+					GameObject cell = UnityEngine.Object.Instantiate<GameObject>(this.OrgBTN.gameObject);
+					cell.GetComponent<RectTransform>().sizeDelta = new Vector2(0f, cellHeight);
+					cell.transform.SetParent(this.itempp);
+					cell.transform.FindChild("Text").GetComponent<Text>().text = "x" + PL.me.bcs.IS.materials[i].number;
+					cell.transform.FindChild("Text").GetComponent<Text>().color = this.TextColor;
+					int id = i;
+					cell.GetComponent<Image>().sprite = PublicResources.ICON_MATERIAL[i];
+					cell.GetComponent<Image>().color = Color.white;
+					cell.GetComponent<Button>().onClick.AddListener(delegate
 					{
-						this.Item_Select(id2);
+						this.Item_Select(id);
 					});
-					if (PL.me.bcs.IS.materials[j].number > 0)
+					if (PL.me.bcs.IS.materials[i].number > 0)
 					{
-						num2++;
-						gameObject2.SetActive(true);
-						flag = false;
+						shownCount++;
+						cell.SetActive(true);
+						noneShown = false;
 					}
 					else
 					{
-						gameObject2.SetActive(false);
+						cell.SetActive(false);
 					}
 				}
 			}
-			this.itempp.GetComponent<RectTransform>().sizeDelta = new Vector2(0f, (float)(this.GetH(num2) * this.W));
+			this.itempp.GetComponent<RectTransform>().sizeDelta = new Vector2(0f, this.GetH(shownCount) * this.W);
 			break;
 		case 2:
-			for (int k = 0; k < PL.me.bcs.IS.specials.Length; k++)
+			for (int i = 0; i < PL.me.bcs.IS.specials.Length; i++)
 			{
-				if (!PL.me.bcs.IS.specials[k].empty)
+				if (!PL.me.bcs.IS.specials[i].empty)
 				{
-					GameObject gameObject3 = UnityEngine.Object.Instantiate<GameObject>(this.OrgBTN.gameObject);
-					gameObject3.GetComponent<RectTransform>().sizeDelta = new Vector2(0f, (float)num);
-					gameObject3.transform.SetParent(this.itempp);
-					int id3 = k;
-					gameObject3.GetComponent<Button>().onClick.AddListener(delegate
+					GameObject cell = UnityEngine.Object.Instantiate<GameObject>(this.OrgBTN.gameObject);
+					cell.GetComponent<RectTransform>().sizeDelta = new Vector2(0f, cellHeight);
+					cell.transform.SetParent(this.itempp);
+					int id = i;
+					cell.GetComponent<Button>().onClick.AddListener(delegate
 					{
-						this.Item_Select(id3);
+						this.Item_Select(id);
 					});
-					gameObject3.GetComponent<Image>().sprite = PublicResources.ICON_SPECIAL[k];
-					gameObject3.GetComponent<Image>().color = Color.white;
-					gameObject3.transform.FindChild("Text").GetComponent<Text>().text = "x1";
-					gameObject3.transform.FindChild("Text").GetComponent<Text>().color = this.TextColor;
-					if (Data.special[k].isHave)
+					cell.GetComponent<Image>().sprite = PublicResources.ICON_SPECIAL[i];
+					cell.GetComponent<Image>().color = Color.white;
+					cell.transform.FindChild("Text").GetComponent<Text>().text = "x1";
+					cell.transform.FindChild("Text").GetComponent<Text>().color = this.TextColor;
+					if (Data.special[i].isHave)
 					{
-						num2++;
-						gameObject3.SetActive(true);
-						flag = false;
+						shownCount++;
+						cell.SetActive(true);
+						noneShown = false;
 					}
 					else
 					{
-						gameObject3.SetActive(false);
+						cell.SetActive(false);
 					}
 				}
 			}
-			this.itempp.GetComponent<RectTransform>().sizeDelta = new Vector2(0f, (float)(this.GetH(num2) * this.W));
+			this.itempp.GetComponent<RectTransform>().sizeDelta = new Vector2(0f, this.GetH(shownCount) * this.W);
 			break;
 		case 3:
-			for (int l = 0; l < PL.me.bcs.IS.weapons.Length; l++)
+			for (int i = 0; i < PL.me.bcs.IS.weapons.Length; i++)
 			{
-				if (!PL.me.bcs.IS.weapons[l].empty)
+				if (!PL.me.bcs.IS.weapons[i].empty)
 				{
-					GameObject gameObject4 = UnityEngine.Object.Instantiate<GameObject>(this.OrgBTN.gameObject);
-					gameObject4.GetComponent<RectTransform>().sizeDelta = new Vector2(0f, (float)num);
-					gameObject4.transform.SetParent(this.itempp);
-					gameObject4.transform.FindChild("Text").GetComponent<Text>().text = "x" + PL.me.bcs.IS.weapons[l].number;
-					gameObject4.transform.FindChild("Text").GetComponent<Text>().color = this.TextColor;
-					int id4 = l;
-					gameObject4.GetComponent<Image>().sprite = PublicResources.ICON_WEAPON[l];
-					gameObject4.GetComponent<Image>().color = Color.white;
-					gameObject4.GetComponent<Button>().onClick.AddListener(delegate
+					GameObject cell = UnityEngine.Object.Instantiate<GameObject>(this.OrgBTN.gameObject);
+					cell.GetComponent<RectTransform>().sizeDelta = new Vector2(0f, cellHeight);
+					cell.transform.SetParent(this.itempp);
+					cell.transform.FindChild("Text").GetComponent<Text>().text = "x" + PL.me.bcs.IS.weapons[i].number;
+					cell.transform.FindChild("Text").GetComponent<Text>().color = this.TextColor;
+					int id = i;
+					cell.GetComponent<Image>().sprite = PublicResources.ICON_WEAPON[i];
+					cell.GetComponent<Image>().color = Color.white;
+					cell.GetComponent<Button>().onClick.AddListener(delegate
 					{
-						this.Item_Select(id4);
+						this.Item_Select(id);
 					});
-					if (PL.me.bcs.IS.weapons[l].number > 0)
+					if (PL.me.bcs.IS.weapons[i].number > 0)
 					{
-						num2++;
-						gameObject4.SetActive(true);
-						flag = false;
+						shownCount++;
+						cell.SetActive(true);
+						noneShown = false;
 					}
 					else
 					{
-						gameObject4.SetActive(false);
+						cell.SetActive(false);
 					}
 				}
 			}
-			this.itempp.GetComponent<RectTransform>().sizeDelta = new Vector2(0f, (float)(this.GetH(num2) * this.W));
+			this.itempp.GetComponent<RectTransform>().sizeDelta = new Vector2(0f, this.GetH(shownCount) * this.W);
 			break;
 		case 4:
-			for (int num3 = 0; num3 < PL.me.bcs.IS.helmets.Length; num3++)
+			for (int i = 0; i < PL.me.bcs.IS.helmets.Length; i++)
 			{
-				if (!PL.me.bcs.IS.helmets[num3].empty)
+				if (!PL.me.bcs.IS.helmets[i].empty)
 				{
-					GameObject gameObject5 = UnityEngine.Object.Instantiate<GameObject>(this.OrgBTN.gameObject);
-					gameObject5.GetComponent<RectTransform>().sizeDelta = new Vector2(0f, (float)num);
-					gameObject5.transform.SetParent(this.itempp);
-					gameObject5.transform.FindChild("Text").GetComponent<Text>().text = "x" + PL.me.bcs.IS.helmets[num3].number;
-					gameObject5.transform.FindChild("Text").GetComponent<Text>().color = this.TextColor;
-					int id5 = num3;
-					gameObject5.GetComponent<Image>().sprite = PublicResources.ICON_HELMET[num3];
-					gameObject5.GetComponent<Image>().color = Color.white;
-					gameObject5.GetComponent<Button>().onClick.AddListener(delegate
+					GameObject cell = UnityEngine.Object.Instantiate<GameObject>(this.OrgBTN.gameObject);
+					cell.GetComponent<RectTransform>().sizeDelta = new Vector2(0f, cellHeight);
+					cell.transform.SetParent(this.itempp);
+					cell.transform.FindChild("Text").GetComponent<Text>().text = "x" + PL.me.bcs.IS.helmets[i].number;
+					cell.transform.FindChild("Text").GetComponent<Text>().color = this.TextColor;
+					int id = i;
+					cell.GetComponent<Image>().sprite = PublicResources.ICON_HELMET[i];
+					cell.GetComponent<Image>().color = Color.white;
+					cell.GetComponent<Button>().onClick.AddListener(delegate
 					{
-						this.Item_Select(id5);
+						this.Item_Select(id);
 					});
-					if (PL.me.bcs.IS.helmets[num3].number > 0)
+					if (PL.me.bcs.IS.helmets[i].number > 0)
 					{
-						num2++;
-						gameObject5.SetActive(true);
-						flag = false;
+						shownCount++;
+						cell.SetActive(true);
+						noneShown = false;
 					}
 					else
 					{
-						gameObject5.SetActive(false);
+						cell.SetActive(false);
 					}
 				}
 			}
-			this.itempp.GetComponent<RectTransform>().sizeDelta = new Vector2(0f, (float)(this.GetH(num2) * this.W));
+			this.itempp.GetComponent<RectTransform>().sizeDelta = new Vector2(0f, this.GetH(shownCount) * this.W);
 			break;
 		case 5:
-			for (int m = 0; m < PL.me.bcs.IS.ammors.Length; m++)
+			for (int i = 0; i < PL.me.bcs.IS.ammors.Length; i++)
 			{
-				if (!PL.me.bcs.IS.ammors[m].empty)
+				if (!PL.me.bcs.IS.ammors[i].empty)
 				{
-					GameObject gameObject6 = UnityEngine.Object.Instantiate<GameObject>(this.OrgBTN.gameObject);
-					gameObject6.GetComponent<RectTransform>().sizeDelta = new Vector2(0f, (float)num);
-					gameObject6.transform.SetParent(this.itempp);
-					gameObject6.transform.FindChild("Text").GetComponent<Text>().text = "x" + PL.me.bcs.IS.ammors[m].number;
-					gameObject6.transform.FindChild("Text").GetComponent<Text>().color = this.TextColor;
-					int id6 = m;
-					gameObject6.GetComponent<Image>().sprite = PublicResources.ICON_AMMOR[m];
-					gameObject6.GetComponent<Image>().color = Color.white;
-					gameObject6.GetComponent<Button>().onClick.AddListener(delegate
+					GameObject cell = UnityEngine.Object.Instantiate<GameObject>(this.OrgBTN.gameObject);
+					cell.GetComponent<RectTransform>().sizeDelta = new Vector2(0f, cellHeight);
+					cell.transform.SetParent(this.itempp);
+					cell.transform.FindChild("Text").GetComponent<Text>().text = "x" + PL.me.bcs.IS.ammors[i].number;
+					cell.transform.FindChild("Text").GetComponent<Text>().color = this.TextColor;
+					int id = i;
+					cell.GetComponent<Image>().sprite = PublicResources.ICON_AMMOR[i];
+					cell.GetComponent<Image>().color = Color.white;
+					cell.GetComponent<Button>().onClick.AddListener(delegate
 					{
-						this.Item_Select(id6);
+						this.Item_Select(id);
 					});
-					if (PL.me.bcs.IS.ammors[m].number > 0)
+					if (PL.me.bcs.IS.ammors[i].number > 0)
 					{
-						num2++;
-						gameObject6.SetActive(true);
-						flag = false;
+						shownCount++;
+						cell.SetActive(true);
+						noneShown = false;
 					}
 					else
 					{
-						gameObject6.SetActive(false);
+						cell.SetActive(false);
 					}
 				}
 			}
-			this.itempp.GetComponent<RectTransform>().sizeDelta = new Vector2(0f, (float)(this.GetH(num2) * this.W));
+			this.itempp.GetComponent<RectTransform>().sizeDelta = new Vector2(0f, this.GetH(shownCount) * this.W);
 			break;
 		}
 		this.Update_Item();
 		// flag stays true only if no entry in the category was shown. In that case the selection
 		// and the detail panel are cleared after Update_Item has run.
-		if (flag)
+		if (noneShown)
 		{
 			this.SelectItemID = 0;
 			this.Item_Text.text = string.Empty;
@@ -682,11 +682,8 @@ public class UI_MENU : MonoBehaviour
 				// Pads the food text with blank lines to a fixed height of 16 lines, since the
 				// number of stat lines varies. The other categories pad with fixed runs of
 				// newlines instead.
-				int num = 16 - text.Split(new char[]
-				{
-					'\n'
-				}).Length;
-				for (int i = 0; i < num; i++)
+				int padLines = 16 - text.Split('\n').Length;
+				for (int i = 0; i < padLines; i++)
 				{
 					text += "\n";
 				}
@@ -970,42 +967,42 @@ public class UI_MENU : MonoBehaviour
 	/// </summary>
 	public void I_FOOD()
 	{
-		this.showtype = 0;
+		this.showtype = ItemSystem.FOOD;
 		this.SelectItemID = 0;
 		this.ItemShow();
 	}
 
 	public void I_MATERIAL()
 	{
-		this.showtype = 1;
+		this.showtype = ItemSystem.MATERIAL;
 		this.SelectItemID = 0;
 		this.ItemShow();
 	}
 
 	public void I_SPECIAL()
 	{
-		this.showtype = 2;
+		this.showtype = ItemSystem.SPECIAL;
 		this.SelectItemID = 0;
 		this.ItemShow();
 	}
 
 	public void I_WEAPON()
 	{
-		this.showtype = 3;
+		this.showtype = ItemSystem.WEAPON;
 		this.SelectItemID = 0;
 		this.ItemShow();
 	}
 
 	public void I_HEAD()
 	{
-		this.showtype = 4;
+		this.showtype = ItemSystem.HELMET;
 		this.SelectItemID = 0;
 		this.ItemShow();
 	}
 
 	public void I_AMMOR()
 	{
-		this.showtype = 5;
+		this.showtype = ItemSystem.AMMOR;
 		this.SelectItemID = 0;
 		this.ItemShow();
 	}
@@ -1017,176 +1014,176 @@ public class UI_MENU : MonoBehaviour
 	public void I_ALL()
 	{
 		this.allitem = true;
-		int num = Screen.height / 16;
-		foreach (Transform transform in this.itempp)
+		int cellHeight = Screen.height / 16;
+		foreach (Transform child in this.itempp)
 		{
-			UnityEngine.Object.Destroy(transform.gameObject);
+			UnityEngine.Object.Destroy(child.gameObject);
 		}
-		int num2 = 0;
+		int shownCount = 0;
 		for (int i = 0; i < PL.me.bcs.IS.foods.Length; i++)
 		{
 			if (!PL.me.bcs.IS.foods[i].empty)
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.OrgBTN.gameObject);
-				gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0f, (float)num);
-				gameObject.transform.SetParent(this.itempp);
-				gameObject.GetComponent<Image>().sprite = PublicResources.ICON_FOOD[i];
-				gameObject.GetComponent<Image>().color = Color.white;
-				gameObject.transform.FindChild("Text").GetComponent<Text>().text = "x" + PL.me.bcs.IS.foods[i].number;
-				gameObject.transform.FindChild("Text").GetComponent<Text>().color = this.TextColor;
+				GameObject cell = UnityEngine.Object.Instantiate<GameObject>(this.OrgBTN.gameObject);
+				cell.GetComponent<RectTransform>().sizeDelta = new Vector2(0f, cellHeight);
+				cell.transform.SetParent(this.itempp);
+				cell.GetComponent<Image>().sprite = PublicResources.ICON_FOOD[i];
+				cell.GetComponent<Image>().color = Color.white;
+				cell.transform.FindChild("Text").GetComponent<Text>().text = "x" + PL.me.bcs.IS.foods[i].number;
+				cell.transform.FindChild("Text").GetComponent<Text>().color = this.TextColor;
 				int id = i;
-				gameObject.GetComponent<Button>().onClick.AddListener(delegate
+				cell.GetComponent<Button>().onClick.AddListener(delegate
 				{
-					this.Item_Select_ALL(id, 0);
+					this.Item_Select_ALL(id, ItemSystem.FOOD);
 				});
 				if (PL.me.bcs.IS.foods[i].number > 0)
 				{
-					num2++;
-					gameObject.SetActive(true);
+					shownCount++;
+					cell.SetActive(true);
 				}
 				else
 				{
-					gameObject.SetActive(false);
+					cell.SetActive(false);
 				}
 			}
 		}
-		for (int j = 0; j < PL.me.bcs.IS.materials.Length; j++)
+		for (int i = 0; i < PL.me.bcs.IS.materials.Length; i++)
 		{
-			if (!PL.me.bcs.IS.materials[j].empty)
+			if (!PL.me.bcs.IS.materials[i].empty)
 			{
-				GameObject gameObject2 = UnityEngine.Object.Instantiate<GameObject>(this.OrgBTN.gameObject);
-				gameObject2.GetComponent<RectTransform>().sizeDelta = new Vector2(0f, (float)num);
-				gameObject2.transform.SetParent(this.itempp);
-				gameObject2.transform.FindChild("Text").GetComponent<Text>().text = "x" + PL.me.bcs.IS.materials[j].number;
-				gameObject2.transform.FindChild("Text").GetComponent<Text>().color = this.TextColor;
-				int id2 = j;
-				gameObject2.GetComponent<Image>().sprite = PublicResources.ICON_MATERIAL[j];
-				gameObject2.GetComponent<Image>().color = Color.white;
-				gameObject2.GetComponent<Button>().onClick.AddListener(delegate
+				GameObject cell = UnityEngine.Object.Instantiate<GameObject>(this.OrgBTN.gameObject);
+				cell.GetComponent<RectTransform>().sizeDelta = new Vector2(0f, cellHeight);
+				cell.transform.SetParent(this.itempp);
+				cell.transform.FindChild("Text").GetComponent<Text>().text = "x" + PL.me.bcs.IS.materials[i].number;
+				cell.transform.FindChild("Text").GetComponent<Text>().color = this.TextColor;
+				int id = i;
+				cell.GetComponent<Image>().sprite = PublicResources.ICON_MATERIAL[i];
+				cell.GetComponent<Image>().color = Color.white;
+				cell.GetComponent<Button>().onClick.AddListener(delegate
 				{
-					this.Item_Select_ALL(id2, 1);
+					this.Item_Select_ALL(id, ItemSystem.MATERIAL);
 				});
-				if (PL.me.bcs.IS.materials[j].number > 0)
+				if (PL.me.bcs.IS.materials[i].number > 0)
 				{
-					num2++;
-					gameObject2.SetActive(true);
+					shownCount++;
+					cell.SetActive(true);
 				}
 				else
 				{
-					gameObject2.SetActive(false);
+					cell.SetActive(false);
 				}
 			}
 		}
-		for (int k = 0; k < PL.me.bcs.IS.specials.Length; k++)
+		for (int i = 0; i < PL.me.bcs.IS.specials.Length; i++)
 		{
-			if (!PL.me.bcs.IS.specials[k].empty)
+			if (!PL.me.bcs.IS.specials[i].empty)
 			{
-				GameObject gameObject3 = UnityEngine.Object.Instantiate<GameObject>(this.OrgBTN.gameObject);
-				gameObject3.GetComponent<RectTransform>().sizeDelta = new Vector2(0f, (float)num);
-				gameObject3.transform.SetParent(this.itempp);
-				int id3 = k;
-				gameObject3.GetComponent<Button>().onClick.AddListener(delegate
+				GameObject cell = UnityEngine.Object.Instantiate<GameObject>(this.OrgBTN.gameObject);
+				cell.GetComponent<RectTransform>().sizeDelta = new Vector2(0f, cellHeight);
+				cell.transform.SetParent(this.itempp);
+				int id = i;
+				cell.GetComponent<Button>().onClick.AddListener(delegate
 				{
-					this.Item_Select_ALL(id3, 2);
+					this.Item_Select_ALL(id, ItemSystem.SPECIAL);
 				});
-				gameObject3.GetComponent<Image>().sprite = PublicResources.ICON_SPECIAL[k];
-				gameObject3.GetComponent<Image>().color = Color.white;
-				gameObject3.transform.FindChild("Text").GetComponent<Text>().text = "x1";
-				gameObject3.transform.FindChild("Text").GetComponent<Text>().color = this.TextColor;
-				if (Data.special[k].isHave)
+				cell.GetComponent<Image>().sprite = PublicResources.ICON_SPECIAL[i];
+				cell.GetComponent<Image>().color = Color.white;
+				cell.transform.FindChild("Text").GetComponent<Text>().text = "x1";
+				cell.transform.FindChild("Text").GetComponent<Text>().color = this.TextColor;
+				if (Data.special[i].isHave)
 				{
-					num2++;
-					gameObject3.SetActive(true);
+					shownCount++;
+					cell.SetActive(true);
 				}
 				else
 				{
-					gameObject3.SetActive(false);
+					cell.SetActive(false);
 				}
 			}
 		}
-		for (int l = 0; l < PL.me.bcs.IS.weapons.Length; l++)
+		for (int i = 0; i < PL.me.bcs.IS.weapons.Length; i++)
 		{
-			if (!PL.me.bcs.IS.weapons[l].empty)
+			if (!PL.me.bcs.IS.weapons[i].empty)
 			{
-				GameObject gameObject4 = UnityEngine.Object.Instantiate<GameObject>(this.OrgBTN.gameObject);
-				gameObject4.GetComponent<RectTransform>().sizeDelta = new Vector2(0f, (float)num);
-				gameObject4.transform.SetParent(this.itempp);
-				gameObject4.transform.FindChild("Text").GetComponent<Text>().text = "x" + PL.me.bcs.IS.weapons[l].number;
-				gameObject4.transform.FindChild("Text").GetComponent<Text>().color = this.TextColor;
-				int id4 = l;
-				gameObject4.GetComponent<Image>().sprite = PublicResources.ICON_WEAPON[l];
-				gameObject4.GetComponent<Image>().color = Color.white;
-				gameObject4.GetComponent<Button>().onClick.AddListener(delegate
+				GameObject cell = UnityEngine.Object.Instantiate<GameObject>(this.OrgBTN.gameObject);
+				cell.GetComponent<RectTransform>().sizeDelta = new Vector2(0f, cellHeight);
+				cell.transform.SetParent(this.itempp);
+				cell.transform.FindChild("Text").GetComponent<Text>().text = "x" + PL.me.bcs.IS.weapons[i].number;
+				cell.transform.FindChild("Text").GetComponent<Text>().color = this.TextColor;
+				int id = i;
+				cell.GetComponent<Image>().sprite = PublicResources.ICON_WEAPON[i];
+				cell.GetComponent<Image>().color = Color.white;
+				cell.GetComponent<Button>().onClick.AddListener(delegate
 				{
-					this.Item_Select_ALL(id4, 3);
+					this.Item_Select_ALL(id, ItemSystem.WEAPON);
 				});
-				if (PL.me.bcs.IS.weapons[l].number > 0)
+				if (PL.me.bcs.IS.weapons[i].number > 0)
 				{
-					num2++;
-					gameObject4.SetActive(true);
+					shownCount++;
+					cell.SetActive(true);
 				}
 				else
 				{
-					gameObject4.SetActive(false);
+					cell.SetActive(false);
 				}
 			}
 		}
-		for (int m = 0; m < PL.me.bcs.IS.helmets.Length; m++)
+		for (int i = 0; i < PL.me.bcs.IS.helmets.Length; i++)
 		{
-			if (!PL.me.bcs.IS.helmets[m].empty)
+			if (!PL.me.bcs.IS.helmets[i].empty)
 			{
-				GameObject gameObject5 = UnityEngine.Object.Instantiate<GameObject>(this.OrgBTN.gameObject);
-				gameObject5.GetComponent<RectTransform>().sizeDelta = new Vector2(0f, (float)num);
-				gameObject5.transform.SetParent(this.itempp);
-				gameObject5.transform.FindChild("Text").GetComponent<Text>().text = "x" + PL.me.bcs.IS.helmets[m].number;
-				gameObject5.transform.FindChild("Text").GetComponent<Text>().color = this.TextColor;
-				int id5 = m;
-				gameObject5.GetComponent<Image>().sprite = PublicResources.ICON_HELMET[m];
-				gameObject5.GetComponent<Image>().color = Color.white;
-				gameObject5.GetComponent<Button>().onClick.AddListener(delegate
+				GameObject cell = UnityEngine.Object.Instantiate<GameObject>(this.OrgBTN.gameObject);
+				cell.GetComponent<RectTransform>().sizeDelta = new Vector2(0f, cellHeight);
+				cell.transform.SetParent(this.itempp);
+				cell.transform.FindChild("Text").GetComponent<Text>().text = "x" + PL.me.bcs.IS.helmets[i].number;
+				cell.transform.FindChild("Text").GetComponent<Text>().color = this.TextColor;
+				int id = i;
+				cell.GetComponent<Image>().sprite = PublicResources.ICON_HELMET[i];
+				cell.GetComponent<Image>().color = Color.white;
+				cell.GetComponent<Button>().onClick.AddListener(delegate
 				{
-					this.Item_Select_ALL(id5, 4);
+					this.Item_Select_ALL(id, ItemSystem.HELMET);
 				});
-				if (PL.me.bcs.IS.helmets[m].number > 0)
+				if (PL.me.bcs.IS.helmets[i].number > 0)
 				{
-					num2++;
-					gameObject5.SetActive(true);
+					shownCount++;
+					cell.SetActive(true);
 				}
 				else
 				{
-					gameObject5.SetActive(false);
+					cell.SetActive(false);
 				}
 			}
 		}
-		for (int n = 0; n < PL.me.bcs.IS.ammors.Length; n++)
+		for (int i = 0; i < PL.me.bcs.IS.ammors.Length; i++)
 		{
-			if (!PL.me.bcs.IS.ammors[n].empty)
+			if (!PL.me.bcs.IS.ammors[i].empty)
 			{
-				GameObject gameObject6 = UnityEngine.Object.Instantiate<GameObject>(this.OrgBTN.gameObject);
-				gameObject6.GetComponent<RectTransform>().sizeDelta = new Vector2(0f, (float)num);
-				gameObject6.transform.SetParent(this.itempp);
-				gameObject6.transform.FindChild("Text").GetComponent<Text>().text = "x" + PL.me.bcs.IS.ammors[n].number;
-				gameObject6.transform.FindChild("Text").GetComponent<Text>().color = this.TextColor;
-				int id6 = n;
-				gameObject6.GetComponent<Image>().sprite = PublicResources.ICON_AMMOR[n];
-				gameObject6.GetComponent<Image>().color = Color.white;
-				gameObject6.GetComponent<Button>().onClick.AddListener(delegate
+				GameObject cell = UnityEngine.Object.Instantiate<GameObject>(this.OrgBTN.gameObject);
+				cell.GetComponent<RectTransform>().sizeDelta = new Vector2(0f, cellHeight);
+				cell.transform.SetParent(this.itempp);
+				cell.transform.FindChild("Text").GetComponent<Text>().text = "x" + PL.me.bcs.IS.ammors[i].number;
+				cell.transform.FindChild("Text").GetComponent<Text>().color = this.TextColor;
+				int id = i;
+				cell.GetComponent<Image>().sprite = PublicResources.ICON_AMMOR[i];
+				cell.GetComponent<Image>().color = Color.white;
+				cell.GetComponent<Button>().onClick.AddListener(delegate
 				{
-					this.Item_Select_ALL(id6, 5);
+					this.Item_Select_ALL(id, ItemSystem.AMMOR);
 				});
-				if (PL.me.bcs.IS.ammors[n].number > 0)
+				if (PL.me.bcs.IS.ammors[i].number > 0)
 				{
-					num2++;
-					gameObject6.SetActive(true);
+					shownCount++;
+					cell.SetActive(true);
 				}
 				else
 				{
-					gameObject6.SetActive(false);
+					cell.SetActive(false);
 				}
 			}
 		}
 		// The height is based on the total number of visible cells across all categories.
-		this.itempp.GetComponent<RectTransform>().sizeDelta = new Vector2(0f, (float)(this.GetH(num2) * this.W));
+		this.itempp.GetComponent<RectTransform>().sizeDelta = new Vector2(0f, this.GetH(shownCount) * this.W);
 		this.Update_Item();
 	}
 
@@ -1205,33 +1202,23 @@ public class UI_MENU : MonoBehaviour
 		// divided by the span to the next threshold. Example: thresholds 100 and 300 with Exp 200
 		// give (200-100)/(300-100) = 0.5. The result is used directly as the bar's X scale, so 0
 		// is empty and 1 is full.
-		float x = (PL.Exp - PL.me.LVL2EXP(PL.Level)) / (PL.me.LVL2EXP(PL.Level + 1) - PL.me.LVL2EXP(PL.Level));
+		float expRate = (PL.Exp - PL.me.LVL2EXP(PL.Level)) / (PL.me.LVL2EXP(PL.Level + 1) - PL.me.LVL2EXP(PL.Level));
 		// At level 0 the bar is measured from zero experience up to the level 1 threshold, instead
 		// of from the level 0 threshold.
 		if (PL.Level == 0)
 		{
-			x = PL.Exp / PL.me.LVL2EXP(PL.Level + 1);
+			expRate = PL.Exp / PL.me.LVL2EXP(PL.Level + 1);
 		}
 		// Health bar fraction, also applied as an X scale, so it reads as full when Heath equals
 		// MaxHeath().
-		float x2 = PL.me.bcs.Heath / PL.me.bcs.MaxHeath();
-		this.TIexp.localScale = new Vector3(x, 1f, 1f);
-		this.TIhp.localScale = new Vector3(x2, 1f, 1f);
-		text = string.Concat(new object[]
-		{
-			"时间：",
-			PL.time.Hour,
-			":",
-			PL.time.Minute,
-			"\n"
-		});
+		float hpRate = PL.me.bcs.Heath / PL.me.bcs.MaxHeath();
+		this.TIexp.localScale = new Vector3(expRate, 1f, 1f);
+		this.TIhp.localScale = new Vector3(hpRate, 1f, 1f);
+		text = "时间：" + PL.time.Hour + ":" + PL.time.Minute + "\n";
 		text = text + "名称：" + PL.PlayerName + "\n";
-		string text2 = text;
-		text = text2 + "生命值：" + PL.me.bcs.Heath.ToString("00") + "/" + PL.me.bcs.MaxHeath() + "\n";
-		text2 = text;
-		text = text2 + "体力：" + PL.me.bcs.Stamina.ToString("00") + "/" + PL.me.bcs.MaxStamina() + "\n";
-		text2 = text;
-		text = text2 + "负重：" + PL.me.bcs.Carry().ToString("00") + "/" + PL.me.bcs.MaxCarry() + "\n";
+		text += "生命值：" + PL.me.bcs.Heath.ToString("00") + "/" + PL.me.bcs.MaxHeath() + "\n";
+		text += "体力：" + PL.me.bcs.Stamina.ToString("00") + "/" + PL.me.bcs.MaxStamina() + "\n";
+		text += "负重：" + PL.me.bcs.Carry().ToString("00") + "/" + PL.me.bcs.MaxCarry() + "\n";
 		text = text + "饥饿：" + this.ColorPoc(PL.me.bcs.eat) + "%\n";
 		text = text + "口渴：" + this.ColorPoc(PL.me.bcs.drink) + "%\n";
 		text = text + "劳累：" + this.ColorPoc(PL.me.bcs.sleep) + "%\n";
@@ -1241,13 +1228,11 @@ public class UI_MENU : MonoBehaviour
 			text += "(";
 			if (PL.me.bcs.tsps != 0f)
 			{
-				text2 = text;
-				text = text2 + "药物提供：" + PL.me.bcs.tsps + " ";
+				text += "药物提供：" + PL.me.bcs.tsps + " ";
 			}
 			if (PL.me.bcs.esps() != 0)
 			{
-				text2 = text;
-				text = text2 + "装备提供：" + PL.me.bcs.esps() + " ";
+				text += "装备提供：" + PL.me.bcs.esps() + " ";
 			}
 			text += ")";
 		}
@@ -1258,13 +1243,11 @@ public class UI_MENU : MonoBehaviour
 			text += "(";
 			if (PL.me.bcs.tspa != 0f)
 			{
-				text2 = text;
-				text = text2 + "药物提供：" + PL.me.bcs.tspa + " ";
+				text += "药物提供：" + PL.me.bcs.tspa + " ";
 			}
 			if (PL.me.bcs.espa() != 0)
 			{
-				text2 = text;
-				text = text2 + "装备提供：" + PL.me.bcs.espa() + " ";
+				text += "装备提供：" + PL.me.bcs.espa() + " ";
 			}
 			text += ")";
 		}
@@ -1275,13 +1258,11 @@ public class UI_MENU : MonoBehaviour
 			text += "(";
 			if (PL.me.bcs.tspe != 0f)
 			{
-				text2 = text;
-				text = text2 + "药物提供：" + PL.me.bcs.tspe + " ";
+				text += "药物提供：" + PL.me.bcs.tspe + " ";
 			}
 			if (PL.me.bcs.espe() != 0)
 			{
-				text2 = text;
-				text = text2 + "装备提供：" + PL.me.bcs.espe() + " ";
+				text += "装备提供：" + PL.me.bcs.espe() + " ";
 			}
 			text += ")";
 		}
@@ -1292,13 +1273,11 @@ public class UI_MENU : MonoBehaviour
 			text += "(";
 			if (PL.me.bcs.tspc != 0f)
 			{
-				text2 = text;
-				text = text2 + "药物提供：" + PL.me.bcs.tspc + " ";
+				text += "药物提供：" + PL.me.bcs.tspc + " ";
 			}
 			if (PL.me.bcs.espc() != 0)
 			{
-				text2 = text;
-				text = text2 + "装备提供：" + PL.me.bcs.espc() + " ";
+				text += "装备提供：" + PL.me.bcs.espc() + " ";
 			}
 			text += ")";
 		}
@@ -1309,13 +1288,11 @@ public class UI_MENU : MonoBehaviour
 			text += "(";
 			if (PL.me.bcs.tspi != 0f)
 			{
-				text2 = text;
-				text = text2 + "药物提供：" + PL.me.bcs.tspi + " ";
+				text += "药物提供：" + PL.me.bcs.tspi + " ";
 			}
 			if (PL.me.bcs.espi() != 0)
 			{
-				text2 = text;
-				text = text2 + "装备提供：" + PL.me.bcs.espi() + " ";
+				text += "装备提供：" + PL.me.bcs.espi() + " ";
 			}
 			text += ")";
 		}
@@ -1326,34 +1303,22 @@ public class UI_MENU : MonoBehaviour
 			text += "(";
 			if (PL.me.bcs.tspl != 0f)
 			{
-				text2 = text;
-				text = text2 + "药物提供：" + PL.me.bcs.tspl + " ";
+				text += "药物提供：" + PL.me.bcs.tspl + " ";
 			}
 			if (PL.me.bcs.espl() != 0)
 			{
-				text2 = text;
-				text = text2 + "装备提供：" + PL.me.bcs.espl() + " ";
+				text += "装备提供：" + PL.me.bcs.espl() + " ";
 			}
 			text += ")";
 		}
 		text += "\n";
 		if (PL.me.bcs.weapon.atk > 0)
 		{
-			text2 = text;
-			text = string.Concat(new object[]
-			{
-				text2,
-				"攻击力：",
-				PL.me.bcs.sps + PL.me.bcs.tsps,
-				"(武器：",
-				PL.me.bcs.weapon.atk,
-				")\n"
-			});
+			text += "攻击力：" + (PL.me.bcs.sps + PL.me.bcs.tsps) + "(武器：" + PL.me.bcs.weapon.atk + ")\n";
 		}
 		else
 		{
-			text2 = text;
-			text = text2 + "攻击力：" + (PL.me.bcs.sps + PL.me.bcs.tsps) + "\n";
+			text += "攻击力：" + (PL.me.bcs.sps + PL.me.bcs.tsps) + "\n";
 		}
 		text += "\n";
 		this.TState.text = text;
@@ -1421,19 +1386,9 @@ public class UI_MENU : MonoBehaviour
 	{
 		// The credits block uses a font size three quarters of the panel's size, written into a
 		// rich-text size tag.
-		int num = (int)((float)this.TSystem.fontSize * 0.75f);
-		string text = string.Empty;
-		text = "游戏版本：" + Application.version + "\n";
-		string text2 = text;
-		text = string.Concat(new object[]
-		{
-			text2,
-			"屏幕分辨率：",
-			Screen.width,
-			"x",
-			Screen.height,
-			"\n"
-		});
+		int creditsSize = (int)(this.TSystem.fontSize * 0.75f);
+		string text = "游戏版本：" + Application.version + "\n";
+		text += "屏幕分辨率：" + Screen.width + "x" + Screen.height + "\n";
 		if (AudioListener.volume > 0f)
 		{
 			text += "声音：开\n";
@@ -1450,8 +1405,7 @@ public class UI_MENU : MonoBehaviour
 		{
 			text += "操作提示：关\n";
 		}
-		text2 = text;
-		text = text2 + "\n开发组成员：\n<size=" + num + "> 策划：Shanlan\n 美术：Qingmu \n 程序：Shanlan\n 音效：Shanlan\n</size>";
+		text += "\n开发组成员：\n<size=" + creditsSize + "> 策划：Shanlan\n 美术：Qingmu \n 程序：Shanlan\n 音效：Shanlan\n</size>";
 		this.TSystem.text = text;
 	}
 
