@@ -585,16 +585,16 @@ public class BasicControlSystem
         {
             Food food = IS.foods[foodid].type;
             IS.foods[foodid].number--;
-            drugdata die = new drugdata();
-            die.s = food.tsps * SkillDrugRate;
-            die.a = food.tspa * SkillDrugRate;
-            die.e = food.tspe * SkillDrugRate;
-            die.c = food.tspc * SkillDrugRate;
-            die.i = food.tspi * SkillDrugRate;
-            die.l = food.tspl * SkillDrugRate;
+            drugdata drug = new drugdata();
+            drug.s = food.tsps * SkillDrugRate;
+            drug.a = food.tspa * SkillDrugRate;
+            drug.e = food.tspe * SkillDrugRate;
+            drug.c = food.tspc * SkillDrugRate;
+            drug.i = food.tspi * SkillDrugRate;
+            drug.l = food.tspl * SkillDrugRate;
             // The buff duration is not scaled by SkillDrugRate, only its strength.
-            die.leftime = food.time;
-            drugs.Add(die);
+            drug.leftime = food.time;
+            drugs.Add(drug);
             Heath += food.heath * SkillDrugRate;
             // Each value is clamped to its maximum after the gain. Negative food values can still
             // push it below zero, since there is no lower clamp here.

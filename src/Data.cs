@@ -84,19 +84,19 @@ public class Um {
     /// </summary>
     public string name()
     {
-        string VValue = string.Empty;
+        string itemName = string.Empty;
         switch (type)
         {
             case 0:
-                VValue = Data.food[id].name;
+                itemName = Data.food[id].name;
                 break;
             case 1:
-                VValue = Data.material[id].name;
+                itemName = Data.material[id].name;
                 break;
             case 3:
-                VValue = Data.weapon[id].name;
+                itemName = Data.weapon[id].name;
                 break;
         }
-        return VValue;
+        return itemName;
     }
 }

@@ -27,8 +27,8 @@ public class IO
     {
         // PlayerPrefs.GetString returns an empty string for a missing key, so a slot that was
         // never written reports false.
-        string VValue = PlayerPrefs.GetString(key);
-        if (VValue == "Y")
+        string marker = PlayerPrefs.GetString(key);
+        if (marker == "Y")
             return true;
         else
             return false;
@@ -239,15 +239,15 @@ public class IO
             PL.me.bcs.drink = PlayerPrefs.GetFloat("PLDRINK"+key);
             PL.me.bcs.sleep = PlayerPrefs.GetFloat("PLSLEEP"+key);
 
-            int p1 = PlayerPrefs.GetInt("YEAR"+key);
-            int p2 = PlayerPrefs.GetInt("MONTH"+key);
-            int p3 = PlayerPrefs.GetInt("DAY"+key);
-            int p4 = PlayerPrefs.GetInt("HOUR"+key);
-            int p5 = PlayerPrefs.GetInt("MINUTE"+key);
-            int p6 = PlayerPrefs.GetInt("SCENOND"+key);
+            int year = PlayerPrefs.GetInt("YEAR"+key);
+            int month = PlayerPrefs.GetInt("MONTH"+key);
+            int day = PlayerPrefs.GetInt("DAY"+key);
+            int hour = PlayerPrefs.GetInt("HOUR"+key);
+            int minute = PlayerPrefs.GetInt("MINUTE"+key);
+            int second = PlayerPrefs.GetInt("SCENOND"+key);
             // Throws ArgumentOutOfRangeException if the slot has no clock, since year, month and
             // day of 0 are not valid.
-            PL.time = new System.DateTime(p1, p2, p3, p4, p5, p6);
+            PL.time = new System.DateTime(year, month, day, hour, minute, second);
 
             PL.AlwaysLight = IO.PFx.GetBoolean("ALWAYSLIGHT"+key);
             PL.Dark = IO.PFx.GetBoolean("DARK"+key);

@@ -162,16 +162,16 @@ public class PL : MonoBehaviour
             //给予开局物品，背包位置默认是从0开始
             if (HardLevel == 1 || HardLevel==0)
             {
-                bcs.IS.AddItem(3, 1, 1);
-                bcs.IS.AddItem(3, 2, 1);
-                bcs.IS.AddItem(3, 4, 1);
-                bcs.IS.AddItem(5, 3, 1);
-                bcs.IS.AddItem(4, 3, 1);
+                bcs.IS.AddItem(ItemSystem.WEAPON, 1, 1);
+                bcs.IS.AddItem(ItemSystem.WEAPON, 2, 1);
+                bcs.IS.AddItem(ItemSystem.WEAPON, 4, 1);
+                bcs.IS.AddItem(ItemSystem.AMMOR, 3, 1);
+                bcs.IS.AddItem(ItemSystem.HELMET, 3, 1);
             }
             if (HardLevel==2)
             {
-                bcs.IS.AddItem(3, 1, 1);
-                bcs.IS.AddItem(3, 2, 1);
+                bcs.IS.AddItem(ItemSystem.WEAPON, 1, 1);
+                bcs.IS.AddItem(ItemSystem.WEAPON, 2, 1);
 
             }
         }

@@ -125,7 +125,7 @@ public class PublicResources
             string text = lt[i].text;
             // Splits on '\n' only, so a file saved with CRLF keeps a trailing '\r' on every
             // column-1 value.
-            string[] lines = text.Split(new char[] { '\n' });
+            string[] lines = text.Split('\n');
             Data.languages[i] = new Language();
             // Slot 0 of ch is never filled, so text id 0 stays null; usable ids start at 1.
             Data.languages[i].ch = new string[lines.Length];
@@ -133,7 +133,7 @@ public class PublicResources
             {
                 // Every line, including a trailing blank one, needs a comma, or ls[1] throws
                 // IndexOutOfRangeException.
-                string[] ls = lines[j].Split(new char[] { ',' });
+                string[] ls = lines[j].Split(',');
                 if (j == 0)
                 {
                     Data.languages[i].name = ls[1];
@@ -153,13 +153,13 @@ public class PublicResources
         List<Skill> sk = new List<Skill>();
         TextAsset datafile = Resources.Load<TextAsset>("DATA/Skill");
         string text = datafile.text;
-        string[] lines = text.Split(new char[] { '\n' });
+        string[] lines = text.Split('\n');
 
         // A trailing newline yields an empty last line whose ls[1] access throws, so the file must
         // not end with '\n'.
         for (int i = 0; i < lines.Length; i++)
         {
-            string[] ls = lines[i].Split(new char[] { ',' });
+            string[] ls = lines[i].Split(',');
             Skill skk = new Skill();
             skk.Type = ls[0];
            
@@ -185,12 +185,12 @@ public class PublicResources
         List<FormulaData> fm = new List<FormulaData>();
         TextAsset datafile = Resources.Load<TextAsset>("DATA/FORMULA");
         string text = datafile.text;
-        string[] lines = text.Split(new char[] { '\n' });
+        string[] lines = text.Split('\n');
 
         // Starts at 1 to skip the header row.
         for (int i = 1; i < lines.Length; i++)
         {
-            string[] ls = lines[i].Split(new char[] { ',' });
+            string[] ls = lines[i].Split(',');
             FormulaData cd = new FormulaData();
             cd.id = int.Parse(ls[0]);
             cd.it = int.Parse(ls[1]);
@@ -223,11 +223,11 @@ public class PublicResources
         List<BuildData> bls = new List<BuildData>();
         TextAsset datafile = Resources.Load<TextAsset>("DATA/Build");
         string text = datafile.text;
-        string[] lines = text.Split(new char[] { '\n' });
+        string[] lines = text.Split('\n');
 
         for (int i = 1; i < lines.Length; i++)
         {
-            string[] ls = lines[i].Split(new char[] { ',' });
+            string[] ls = lines[i].Split(',');
             BuildData cd = new BuildData();
             cd.id = int.Parse(ls[0]);
             cd.name = ls[1];
@@ -256,11 +256,11 @@ public class PublicResources
         List<CookData> cdls = new List<CookData>();
         TextAsset datafile = Resources.Load<TextAsset>("DATA/COOK");
         string text = datafile.text;
-        string[] lines = text.Split(new char[] { '\n' });
+        string[] lines = text.Split('\n');
 
         for (int i = 1; i < lines.Length; i++)
         {
-            string[] ls = lines[i].Split(new char[] { ',' });
+            string[] ls = lines[i].Split(',');
             CookData cd = new CookData();
             cd.id = int.Parse(ls[0]);
             cd.Fid = int.Parse(ls[1]);
@@ -289,11 +289,11 @@ public class PublicResources
         List<FactData> cdls = new List<FactData>();
         TextAsset datafile = Resources.Load<TextAsset>("DATA/FACTORY");
         string text = datafile.text;
-        string[] lines = text.Split(new char[] { '\n' });
+        string[] lines = text.Split('\n');
 
         for (int i = 1; i < lines.Length; i++)
         {
-            string[] ls = lines[i].Split(new char[] { ',' });
+            string[] ls = lines[i].Split(',');
             FactData cd = new FactData();
             cd.id = int.Parse(ls[0]);
             cd.Mid = int.Parse(ls[1]);
@@ -318,11 +318,11 @@ public class PublicResources
         List<Special> sls = new List<Special>();
         TextAsset datafile = Resources.Load<TextAsset>("DATA/SPECIAL");
         string text = datafile.text;
-        string[] lines = text.Split(new char[] { '\n' });
+        string[] lines = text.Split('\n');
 
         for (int i = 1; i < lines.Length; i++)
         {
-            string[] ls = lines[i].Split(new char[] { ',' });
+            string[] ls = lines[i].Split(',');
             Special cd = new Special();
             cd.id = int.Parse(ls[0]);
             cd.name = ls[1];
@@ -341,11 +341,11 @@ public class PublicResources
         List<Weapon> cwls = new List<Weapon>();
         TextAsset datafile = Resources.Load<TextAsset>("DATA/WEAPON");
         string text = datafile.text;
-        string[] lines = text.Split(new char[] { '\n' });
+        string[] lines = text.Split('\n');
 
         for (int i = 1; i < lines.Length; i++)
         {
-            string[] ls = lines[i].Split(new char[] { ',' });
+            string[] ls = lines[i].Split(',');
             Weapon cw = new Weapon();
             cw.id = int.Parse(ls[0]);
             cw.name = ls[1];
@@ -371,11 +371,11 @@ public class PublicResources
         List<Helmet> cwls = new List<Helmet>();
         TextAsset datafile = Resources.Load<TextAsset>("DATA/HEAD");
         string text = datafile.text;
-        string[] lines = text.Split(new char[] { '\n' });
+        string[] lines = text.Split('\n');
 
         for (int i = 1; i < lines.Length; i++)
         {
-            string[] ls = lines[i].Split(new char[] { ',' });
+            string[] ls = lines[i].Split(',');
             Helmet cw = new Helmet();
             cw.id = int.Parse(ls[0]);
             cw.name = ls[1];
@@ -399,11 +399,11 @@ public class PublicResources
         List<Ammor> cwls = new List<Ammor>();
         TextAsset datafile = Resources.Load<TextAsset>("DATA/BODY");
         string text = datafile.text;
-        string[] lines = text.Split(new char[] { '\n' });
+        string[] lines = text.Split('\n');
 
         for (int i = 1; i < lines.Length; i++)
         {
-            string[] ls = lines[i].Split(new char[] { ',' });
+            string[] ls = lines[i].Split(',');
             Ammor cw = new Ammor();
             cw.id = int.Parse(ls[0]);
             cw.name = ls[1];
@@ -429,11 +429,11 @@ public class PublicResources
         List<Food> cwls = new List<Food>();
         TextAsset datafile = Resources.Load<TextAsset>("DATA/FOOD");
         string text = datafile.text;
-        string[] lines = text.Split(new char[] { '\n' });
+        string[] lines = text.Split('\n');
 
         for (int i = 1; i < lines.Length; i++)
         {
-            string[] ls = lines[i].Split(new char[] { ',' });
+            string[] ls = lines[i].Split(',');
             Food cw = new Food();
             cw.id = int.Parse(ls[0]);
             cw.name = ls[1];
@@ -463,11 +463,11 @@ public class PublicResources
         List<Material> cwls = new List<Material>();
         TextAsset datafile = Resources.Load<TextAsset>("DATA/MATERIAL");
         string text = datafile.text;
-        string[] lines = text.Split(new char[] { '\n' });
+        string[] lines = text.Split('\n');
 
         for (int i = 1; i < lines.Length; i++)
         {
-            string[] ls = lines[i].Split(new char[] { ',' });
+            string[] ls = lines[i].Split(',');
            
             Material cw = new Material();
             cw.id = int.Parse(ls[0]);
