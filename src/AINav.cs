@@ -43,7 +43,7 @@ public class AINav
     private void RayserDect(out bool seeking)//搜索到敌人返回ture
     {
         seeking = false;
-        RaycastHit2D hit2D54 = new RaycastHit2D();
+        RaycastHit2D hit = new RaycastHit2D();
         //计算点位
         switch (step)
         {
@@ -96,32 +96,32 @@ public class AINav
         {
             // The mask leaves out BlockLayer, so characters on that layer are never seen. The
             // range is 8 units.
-            hit2D54 = Physics2D.Raycast(transform.position, DW, 8f, ~(1 << BlockLayer) | 0);//进行探测
-            if (hit2D54.collider != null)
+            hit = Physics2D.Raycast(transform.position, DW, 8f, ~(1 << BlockLayer) | 0);//进行探测
+            if (hit.collider != null)
             {
                 BasicControlSystem target = new BasicControlSystem();
                 // Once a target is held, hits on anything other than that target are ignored.
                 if (hate != null)
                 {
-                    if (hate.sr.gameObject == hit2D54.collider.gameObject)
+                    if (hate.sr.gameObject == hit.collider.gameObject)
                     {
                         // The component read depends on the layer: 8 is PL, 9 is AI_HUMAN and 11
                         // is AI_Zombie. A collider on one of these layers without that component
                         // would throw here.
-                        switch (hit2D54.collider.gameObject.layer)
+                        switch (hit.collider.gameObject.layer)
                         {
                             case 8:
-                                target = hit2D54.collider.gameObject.GetComponent<PL>().bcs;
+                                target = hit.collider.gameObject.GetComponent<PL>().bcs;
                                 AtkState(target);
                                 seeking = true;
                                 break;
                             case 9:
-                                target = hit2D54.collider.gameObject.GetComponent<AI_HUMAN>().bcs;
+                                target = hit.collider.gameObject.GetComponent<AI_HUMAN>().bcs;
                                 AtkState(target);
                                 seeking = true;
                                 break;
                             case 11:
-                                target = hit2D54.collider.gameObject.GetComponent<AI_Zombie>().bcs;
+                                target = hit.collider.gameObject.GetComponent<AI_Zombie>().bcs;
                                 AtkState(target);
                                 seeking = true;
                                 break;
@@ -130,22 +130,22 @@ public class AINav
                 }
                 else
                 {
-                    switch (hit2D54.collider.gameObject.layer)
+                    switch (hit.collider.gameObject.layer)
                     {
                         case 8:
-                            target = hit2D54.collider.gameObject.GetComponent<PL>().bcs;
+                            target = hit.collider.gameObject.GetComponent<PL>().bcs;
                             AtkState(target);
                             hate = target;
                             seeking = true;
                             break;
                         case 9:
-                            target = hit2D54.collider.gameObject.GetComponent<AI_HUMAN>().bcs;
+                            target = hit.collider.gameObject.GetComponent<AI_HUMAN>().bcs;
                             AtkState(target);
                             hate = target;
                             seeking = true;
                             break;
                         case 11:
-                            target = hit2D54.collider.gameObject.GetComponent<AI_Zombie>().bcs;
+                            target = hit.collider.gameObject.GetComponent<AI_Zombie>().bcs;
                             AtkState(target);
                             hate = target;
                             seeking = true;

@@ -113,8 +113,8 @@ public class AI_AML : MonoBehaviour {
             {
                 Destroy(gameObject);
                 // The int overload of Random.Range excludes the upper bound, so this is always 1.
-                int x = UnityEngine.Random.Range(1, 2);
-                bcs.IS.AddItem(ItemSystem.FOOD, 16, x);
+                int count = UnityEngine.Random.Range(1, 2);
+                bcs.IS.AddItem(ItemSystem.FOOD, 16, count);
                 blood.localScale = new Vector3(0, 1, 1);
                 PL.Exp += Exp;
                 disp();

@@ -72,12 +72,12 @@ public class AI_Zombie : MonoBehaviour {
             HideBlood();
             Destroy(gameObject);
             // Drops 1 or 2 of material 11; the upper bound is exclusive.
-            int x = UnityEngine.Random.Range(1, 3);
+            int count = UnityEngine.Random.Range(1, 3);
             if (AI.hate != null)
             {
                 if (AI.hate.sr.gameObject.name == "PL")
                 {
-                    PL.me.bcs.IS.AddItem(ItemSystem.MATERIAL, 11, x);
+                    PL.me.bcs.IS.AddItem(ItemSystem.MATERIAL, 11, count);
                     PL.Exp += bcs.Exp();
                 }
             }

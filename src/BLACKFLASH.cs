@@ -8,23 +8,23 @@ using UnityEngine.UI;
 public class BLACKFLASH : MonoBehaviour {
     public Image flash;
     static bool dark=false;
-    static bool ight=false;
+    static bool lighten=false;
     public static bool isflashing = false;
     public static bool isDark = false;
     public static void Drak()
     {
         dark = true;
-        ight = false;
+        lighten = false;
     }
     public static void Light()
     {
-        ight = true;
+        lighten = true;
         dark = false;
     }
     void Update () {
         float f = flash.color.a;
         isflashing = false;
-        if(ight)
+        if(lighten)
         {
             isflashing = true;
             // Requesting either direction cancels the other, so the last request wins.
@@ -33,7 +33,7 @@ public class BLACKFLASH : MonoBehaviour {
             if(f<0)
             {
                 f = 0;
-                ight = false;
+                lighten = false;
                 isflashing = false;
             }
             flash.color = new Color(0,0,0,f);
@@ -41,7 +41,7 @@ public class BLACKFLASH : MonoBehaviour {
         if(dark)
         {
             isflashing = true;
-            ight=false;
+            lighten=false;
             f += Time.deltaTime;
             if(f>1)
             {

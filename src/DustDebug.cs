@@ -58,27 +58,27 @@ public class DustDebug : MonoBehaviour {
                 {
                     if (!PL.me.bcs.IS.foods[i].empty)
                     {
-                        PL.me.bcs.IS.AddItem(0,i,1);
+                        PL.me.bcs.IS.AddItem(ItemSystem.FOOD,i,1);
                     }
                     if (!PL.me.bcs.IS.materials[i].empty)
                     {
-                        PL.me.bcs.IS.AddItem(1, i, 1);
+                        PL.me.bcs.IS.AddItem(ItemSystem.MATERIAL, i, 1);
                     }
                     if (!PL.me.bcs.IS.specials[i].empty)
                     {
-                        PL.me.bcs.IS.AddItem(2, i, 1);
+                        PL.me.bcs.IS.AddItem(ItemSystem.SPECIAL, i, 1);
                     }
                     if (!PL.me.bcs.IS.weapons[i].empty)
                     {
-                        PL.me.bcs.IS.AddItem(3, i, 1);
+                        PL.me.bcs.IS.AddItem(ItemSystem.WEAPON, i, 1);
                     }
                     if (!PL.me.bcs.IS.helmets[i].empty)
                     {
-                        PL.me.bcs.IS.AddItem(4, i, 1);
+                        PL.me.bcs.IS.AddItem(ItemSystem.HELMET, i, 1);
                     }
                     if (!PL.me.bcs.IS.ammors[i].empty)
                     {
-                        PL.me.bcs.IS.AddItem(5, i, 1);
+                        PL.me.bcs.IS.AddItem(ItemSystem.AMMOR, i, 1);
                     }
                 }
             }

@@ -8,12 +8,12 @@ public class GetItem : MonoBehaviour {
     public int ItemNumber = 1;
     public int Itemtype;
     public int ItemID;
-    private bool x=false;
+    private bool taken=false;
     private bool inside=false;
     // Use this for initialization
     void Start () {
         // Type 2 items are unique; they vanish on load if already owned.
-        if(Itemtype==2)
+        if(Itemtype==ItemSystem.SPECIAL)
         {
             if(Data.special[ItemID].isHave)
             {
@@ -34,7 +34,7 @@ public class GetItem : MonoBehaviour {
     }
     // Update is called once per frame
     void Update () {
-        if(x)
+        if(taken)
         {
             if(!GetComponent<AudioSource>().isPlaying)
             {
@@ -43,12 +43,12 @@ public class GetItem : MonoBehaviour {
         }
         if(inside)
         {
-            // x guards against picking up twice while the sound plays.
-            if(MUBTN.E&&!x)
+            // taken guards against picking up twice while the sound plays.
+            if(MUBTN.E&&!taken)
             {
                 PL.me.bcs.IS.AddItem(Itemtype,ItemID,ItemNumber);
                 GetComponent<AudioSource>().Play();
-                x = true;
+                taken = true;
                 GetComponent<SpriteRenderer>().enabled = false;
                 inside = false;
             }

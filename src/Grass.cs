@@ -16,10 +16,10 @@ public class Grass : MonoBehaviour {
     /// </summary>
     public void Cut(BasicControlSystem bcs)
     {
-        int x = Random.Range(1, 3);
+        int count = Random.Range(1, 3);
         if (bcs.sr.gameObject.layer == 8)
         {
-            bcs.IS.AddItem(ItemSystem.MATERIAL, 8, x);
+            bcs.IS.AddItem(ItemSystem.MATERIAL, 8, count);
         }
         sr.enabled=false;
         c2d.enabled = false;

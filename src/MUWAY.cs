@@ -35,9 +35,9 @@ public class MUWAY : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IDra
 
     private void FixedUpdate()
     {
-        float v1 = m_pos.x / CutOff;
-        float v2 = m_pos.y / CutOff;
-        value = new Vector2(v1, v2);
+        float x = m_pos.x / CutOff;
+        float y = m_pos.y / CutOff;
+        value = new Vector2(x, y);
 
     }
 

@@ -94,13 +94,13 @@ public class NPC_COOK : UI_Show
                     blood.gameObject.SetActive(true);
                     sr.sprite = Light;
 
-                    System.TimeSpan p = PL.time - CookList[i].start;
+                    System.TimeSpan elapsed = PL.time - CookList[i].start;
 
                     // Minutes left: a 60 minute recipe after 45 game minutes leaves 15.
-                    CookList[i].lefttime = Data.Cooks[CookList[i].CDid].time - (int)p.TotalMinutes;
+                    CookList[i].lefttime = Data.Cooks[CookList[i].CDid].time - (int)elapsed.TotalMinutes;
 
                     // Bar fraction: 45 / 60 = 0.75.
-                    float rate = (float)p.TotalMinutes / (float)Data.Cooks[CookList[i].CDid].time;
+                    float rate = (float)elapsed.TotalMinutes / Data.Cooks[CookList[i].CDid].time;
 
                     blood.localScale = new Vector3(rate, 1, 1);
 

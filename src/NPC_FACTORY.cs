@@ -92,13 +92,13 @@ public class NPC_FACTORY : UI_Show
 
                     sr.sprite = Light;
 
-                    System.TimeSpan p = PL.time - FactList[i].start;
+                    System.TimeSpan elapsed = PL.time - FactList[i].start;
 
                     // Minutes left: a 30 minute job after 12 game minutes leaves 18.
-                    FactList[i].lefttime = Data.Factory[FactList[i].Fid].time - (int)p.TotalMinutes;
+                    FactList[i].lefttime = Data.Factory[FactList[i].Fid].time - (int)elapsed.TotalMinutes;
 
                     // Bar fraction: 12 / 30 = 0.4.
-                    float rate = (float)p.TotalMinutes / (float)Data.Factory[FactList[i].Fid].time;
+                    float rate = (float)elapsed.TotalMinutes / Data.Factory[FactList[i].Fid].time;
 
                     blood.localScale = new Vector3(rate, 1, 1);
 

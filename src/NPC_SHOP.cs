@@ -12,12 +12,12 @@ public class NPC_SHOP : UI_Show {
     {
         tm = transform.FindChild("Text").GetComponent<TextMesh>();
         // The first line of the Shop text is skipped; each later line becomes one goods entry.
-        string[] ss = Shop.text.Split('\n');
+        string[] lines = Shop.text.Split('\n');
         //索引商店
-        goods = new string[ss.Length - 1];
+        goods = new string[lines.Length - 1];
         for (int i = 0; i < goods.Length; i++)
         {
-            goods[i] = ss[i + 1];
+            goods[i] = lines[i + 1];
         }
     }
 

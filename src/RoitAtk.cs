@@ -58,11 +58,11 @@ public class RoitAtk : MonoBehaviour {
                 }
             }
             // Push is proportional to distance from the owner, times 20.
-            Vector2 dehv = collision.transform.position - transform.parent.transform.position;
+            Vector2 push = collision.transform.position - transform.parent.transform.position;
 
             if (collision.gameObject.GetComponent<Rigidbody2D>() != null)
             {
-                collision.gameObject.GetComponent<Rigidbody2D>().AddForce(dehv * 20f);
+                collision.gameObject.GetComponent<Rigidbody2D>().AddForce(push * 20f);
             }
 
             // Layers: 8 player, 9 human, 11 zombie, 12 tree, 13 grass, 14 rock, 15 animal. Each
@@ -103,11 +103,11 @@ public class RoitAtk : MonoBehaviour {
             {
                 audios.Play();
             }
-            Vector2 dehv = (Vector2)collision.transform.position - (Vector2)transform.parent.transform.position;
+            Vector2 push = collision.transform.position - transform.parent.transform.position;
 
             if (collision.gameObject.GetComponent<Rigidbody2D>() != null)
             {
-                collision.gameObject.GetComponent<Rigidbody2D>().AddForce(dehv * 20f);
+                collision.gameObject.GetComponent<Rigidbody2D>().AddForce(push * 20f);
             }
 
             switch (collision.gameObject.layer)

@@ -32,7 +32,7 @@ public class Play
         Static(typeof(MessageBox), "StaticMsg", null);
         Static(typeof(Loading), "scene", "003");
         Static(typeof(BLACKFLASH), "dark", false);
-        Static(typeof(BLACKFLASH), "ight", false);
+        Static(typeof(BLACKFLASH), "lighten", false);
         Scenes.Register();
         Host.Open("loading");
         Shell = new Shell(Log);
