@@ -81,8 +81,8 @@ public class AutoUI : MonoBehaviour
         {
             // Positions this element at the stick target offset by fractions of its size;
             // XSnapRate 1 places it at the target's right edge.
-            float posx = ((Vector2)StickTransform.position).x + StickTransform.rect.width * XSnapRate;
-            float posy = ((Vector2)StickTransform.position).y + StickTransform.rect.height * YSnapRate;
+            float posx = StickTransform.position.x + StickTransform.rect.width * XSnapRate;
+            float posy = StickTransform.position.y + StickTransform.rect.height * YSnapRate;
             rt.position = new Vector2(posx, posy);
             if (WidthAutoFill)
             {
@@ -115,11 +115,11 @@ public class AutoUI : MonoBehaviour
         {
             // Uses the position set above, so with Stick on this fills the width from the stuck
             // position to the screen edge.
-            Width = (X - ((Vector2)rt.position).x);
+            Width = (X - rt.position.x);
         }
         if (FillScreenRestY)
         {
-            Height = (Y - ((Vector2)rt.position).y);
+            Height = (Y - rt.position.y);
         }
         rt.sizeDelta = new Vector2(Width, Height);
     }

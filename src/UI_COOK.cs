@@ -39,7 +39,7 @@ public class UI_COOK : MonoBehaviour {
 			Destroy (c.gameObject);
 		}
 		for (int i = 0; i < Data.Cooks.Length; i++) {
-			GameObject g = Instantiate (orgbtn.gameObject) as GameObject;
+			GameObject g = Instantiate (orgbtn.gameObject);
 			g.transform.SetParent (Cpp);
 			int id = i;
 			g.GetComponent<Button> ().onClick.AddListener (() => {
@@ -188,7 +188,7 @@ public class UI_COOK : MonoBehaviour {
 		
 		if (now.CookList.Count > 0) {
 			for (int i = 0; i < now.CookList.Count; i++) {
-				GameObject g = Instantiate (orgbtn.gameObject) as GameObject;
+				GameObject g = Instantiate (orgbtn.gameObject);
 				g.transform.SetParent (Lpp);
 				int id = i;
 				g.GetComponent<Button> ().onClick.AddListener (() => {

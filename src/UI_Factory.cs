@@ -39,7 +39,7 @@ public class UI_Factory : MonoBehaviour {
 			Destroy (c.gameObject);
 		}
 		for (int i = 0; i < Data.Factory.Length; i++) {
-			GameObject g = Instantiate (orgbtn.gameObject) as GameObject;
+			GameObject g = Instantiate (orgbtn.gameObject);
 			g.transform.SetParent (Cpp);
 			int id = i;
 			g.GetComponent<Button> ().onClick.AddListener (() => {
@@ -99,13 +99,13 @@ public class UI_Factory : MonoBehaviour {
 	public void Action()
 	{
 		if (isfact) {
-			AddFood (cid);
+			AddFact (cid);
 		} else {
-			DelFood(lid);
+			DelFact(lid);
 		}
 	}
 	
-	private void DelFood(int factid){
+	private void DelFact(int factid){
 		if (isget) {
 			if (now.FactList [factid].State == Facting.Finish) {
 				PL.me.bcs.IS.AddItem (ItemSystem.MATERIAL, now.FactList [factid].MtID (), 1);
@@ -134,7 +134,7 @@ public class UI_Factory : MonoBehaviour {
 	/// Checks all ingredients before taking any, so a shortfall takes nothing. Only types 0 and 1
 	/// are checked.
 	/// </summary>
-	private void AddFood(int factid)
+	private void AddFact(int factid)
 	{
 		bool isok = true;
 		for (int i = 0; i < Data.Factory [cid].ums.Length; i++) {
@@ -184,7 +184,7 @@ public class UI_Factory : MonoBehaviour {
 		
 		if (now.FactList.Count > 0) {
 			for (int i = 0; i < now.FactList.Count; i++) {
-				GameObject g = Instantiate (orgbtn.gameObject) as GameObject;
+				GameObject g = Instantiate (orgbtn.gameObject);
 				g.transform.SetParent (Lpp);
 				int id = i;
 				g.GetComponent<Button> ().onClick.AddListener (() => {

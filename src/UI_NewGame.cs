@@ -77,7 +77,7 @@ public class UI_NewGame : MonoBehaviour {
     /// passed to PickND exactly; an unmatched label leaves HardLevel unchanged.
     /// </summary>
     public void NewGame() {
-        bool flag = true;
+        bool canStart = true;
         switch (ND.text) {
             case "难度：简单":
                 PL.HardLevel = 1;
@@ -93,24 +93,24 @@ public class UI_NewGame : MonoBehaviour {
         // messages.
         for (int i = 0; i < 6; i++) {
             if (sp[i] == 0) {
-                flag = false;
+                canStart = false;
                 MessageBox.Show("请确保每项属性最少分配一点属性点。");
                 break;
             }
         }
         if (Freesp > 0) {
             MessageBox.Show("存在仍未使用的属性点。");
-            flag = false;
+            canStart = false;
         }
         if (IF.text.Length <= 0) {
-            flag = false;
+            canStart = false;
             MessageBox.Show("名称不能为空。");
         }
         // Name and load flag are written to PL even when validation fails; only the scene load is
         // gated.
         PL.PlayerName = IF.text;
         PL.loadfile = false;
-        if (flag)
+        if (canStart)
             uload.loadScene("World00");
     }
     public InputField IF;

@@ -63,7 +63,7 @@ public class UI_SHOP : MonoBehaviour {
                 GameObject G = Instantiate(orgbtn.gameObject);
                 G.transform.SetParent(sellpp);
                 int id = i;
-                G.GetComponent<Button>().onClick.AddListener(() => { Sell_Pick(id, 0); });
+                G.GetComponent<Button>().onClick.AddListener(() => { Sell_Pick(id, ItemSystem.FOOD); });
                 G.GetComponent<Image>().sprite = PublicResources.ICON_FOOD[id];
                 G.GetComponent<Image>().color = Color.white;
                 G.transform.FindChild("Text").GetComponent<Text>().text = "x" + PL.me.bcs.IS.foods[id].number;
@@ -78,7 +78,7 @@ public class UI_SHOP : MonoBehaviour {
                 GameObject G = Instantiate(orgbtn.gameObject);
                 G.transform.SetParent(sellpp);
                 int id = i;
-                G.GetComponent<Button>().onClick.AddListener(() => { Sell_Pick(id, 1); });
+                G.GetComponent<Button>().onClick.AddListener(() => { Sell_Pick(id, ItemSystem.MATERIAL); });
                 G.GetComponent<Image>().sprite = PublicResources.ICON_MATERIAL[id];
                 G.GetComponent<Image>().color = Color.white;
                 G.transform.FindChild("Text").GetComponent<Text>().text = "x" + PL.me.bcs.IS.materials[id].number;
@@ -94,7 +94,7 @@ public class UI_SHOP : MonoBehaviour {
                 GameObject G = Instantiate(orgbtn.gameObject);
                 G.transform.SetParent(sellpp);
                 int id = i;
-                G.GetComponent<Button>().onClick.AddListener(() => { Sell_Pick(id, 2); });
+                G.GetComponent<Button>().onClick.AddListener(() => { Sell_Pick(id, ItemSystem.SPECIAL); });
                 G.GetComponent<Image>().sprite = PublicResources.ICON_SPECIAL[id];
                 G.GetComponent<Image>().color = Color.white;
                 G.transform.FindChild("Text").GetComponent<Text>().text = "x" + "1";
@@ -109,7 +109,7 @@ public class UI_SHOP : MonoBehaviour {
                 GameObject G = Instantiate(orgbtn.gameObject);
                 G.transform.SetParent(sellpp);
                 int id = i;
-                G.GetComponent<Button>().onClick.AddListener(() => { Sell_Pick(id, 3); });
+                G.GetComponent<Button>().onClick.AddListener(() => { Sell_Pick(id, ItemSystem.WEAPON); });
                 G.GetComponent<Image>().sprite = PublicResources.ICON_WEAPON[id];
                 G.GetComponent<Image>().color = Color.white;
                 G.transform.FindChild("Text").GetComponent<Text>().text = "x" + PL.me.bcs.IS.weapons[id].number;
@@ -126,7 +126,7 @@ public class UI_SHOP : MonoBehaviour {
                 G.transform.FindChild("Text").GetComponent<Text>().text = "x" + PL.me.bcs.IS.helmets[i].number;
                 G.transform.FindChild("Text").GetComponent<Text>().color = TextColor;
                 int id = i;
-                G.GetComponent<Button>().onClick.AddListener(() => { Sell_Pick(id, 4); });
+                G.GetComponent<Button>().onClick.AddListener(() => { Sell_Pick(id, ItemSystem.HELMET); });
                 G.GetComponent<Image>().sprite = PublicResources.ICON_HELMET[id];
                 G.GetComponent<Image>().color = Color.white;
             }
@@ -141,7 +141,7 @@ public class UI_SHOP : MonoBehaviour {
                 G.transform.FindChild("Text").GetComponent<Text>().text = "x" + PL.me.bcs.IS.ammors[i].number;
                 G.transform.FindChild("Text").GetComponent<Text>().color = TextColor;
                 int id = i;
-                G.GetComponent<Button>().onClick.AddListener(() => { Sell_Pick(id, 5); });
+                G.GetComponent<Button>().onClick.AddListener(() => { Sell_Pick(id, ItemSystem.AMMOR); });
                 G.GetComponent<Image>().sprite = PublicResources.ICON_AMMOR[id];
                 G.GetComponent<Image>().color = Color.white;
             }
@@ -501,26 +501,26 @@ public class UI_SHOP : MonoBehaviour {
                     MessageBox.Show("变异晶体不足");
             } else {
                 // Specials are never sold; category 2 stops here.
-                if (Gtype != 2) {
-                    int k = 0;
+                if (Gtype != ItemSystem.SPECIAL) {
+                    int owned = 0;
                     switch (Gtype) {
                         case 0:
-                            k = PL.me.bcs.IS.foods[Gid].number;
+                            owned = PL.me.bcs.IS.foods[Gid].number;
                             break;
                         case 1:
-                            k = PL.me.bcs.IS.materials[Gid].number;
+                            owned = PL.me.bcs.IS.materials[Gid].number;
                             break;
                         case 3:
-                            k = PL.me.bcs.IS.weapons[Gid].number;
+                            owned = PL.me.bcs.IS.weapons[Gid].number;
                             break;
                         case 4:
-                            k = PL.me.bcs.IS.helmets[Gid].number;
+                            owned = PL.me.bcs.IS.helmets[Gid].number;
                             break;
                         case 5:
-                            k = PL.me.bcs.IS.ammors[Gid].number;
+                            owned = PL.me.bcs.IS.ammors[Gid].number;
                             break;
                     }
-                    if (k > 0) {
+                    if (owned > 0) {
                         // Items whose halved value rounds to 0 are refused, so selling never
                         // yields nothing.
                         if (Gprised / 2 <= 0)
@@ -533,7 +533,7 @@ public class UI_SHOP : MonoBehaviour {
                             MessageBox.Show("物品出售成功");
                             // Selling the last copy of the equipped weapon falls back to
                             // Data.weapon[0].
-                            if (PL.me.bcs.weapon.id == Gid && Gtype == 3 && PL.me.bcs.IS.weapons[Gid].number <= 0)
+                            if (PL.me.bcs.weapon.id == Gid && Gtype == ItemSystem.WEAPON && PL.me.bcs.IS.weapons[Gid].number <= 0)
                                 PL.me.bcs.weapon = Data.weapon[0];
                         }
                     }

@@ -26,9 +26,9 @@ public class UI_State : MonoBehaviour
             atk.localScale = new Vector3(M_atk, 1, 1);
 
             // Bars scale on x from 0 to 1 as a fraction of the maximum.
-            float M_sleep = PL.me.bcs.Stamina / PL.me.bcs.MaxStamina();
+            float M_stamina = PL.me.bcs.Stamina / PL.me.bcs.MaxStamina();
             float M_heath = PL.me.bcs.Heath / PL.me.bcs.MaxHeath();
-            st.localScale = new Vector3(M_sleep, 1, 1);
+            st.localScale = new Vector3(M_stamina, 1, 1);
             hp.localScale = new Vector3(M_heath, 1, 1);
 
             if (PL.CtrlTips)

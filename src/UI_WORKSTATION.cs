@@ -62,7 +62,7 @@ public class UI_WORKSTATION : MonoBehaviour
             for (int i = 0; i < Data.Formula.Length; i++)
             {
                 FormulaData cd = Data.Formula[i];
-                GameObject instcontrol = (GameObject)Instantiate(orgbtn.gameObject);
+                GameObject instcontrol = Instantiate(orgbtn.gameObject);
                 instcontrol.transform.SetParent(Porductpp);
                 int _id = i;
                 // Only target types 0, 1 and 3 get an icon; other types keep the template sprite.
@@ -103,7 +103,7 @@ public class UI_WORKSTATION : MonoBehaviour
         {
             for (int i = 0; i < Data.Build.Length; i++)
             {
-                GameObject instcontrol = (GameObject)Instantiate(orgbtn.gameObject);
+                GameObject instcontrol = Instantiate(orgbtn.gameObject);
                 instcontrol.transform.SetParent(Porductpp);
                 int _id = i;
                 instcontrol.GetComponent<Image>().sprite = PublicResources.ICON_BUILDING[i];
@@ -144,7 +144,7 @@ public class UI_WORKSTATION : MonoBehaviour
             if (!PL.me.bcs.IS.foods[i].empty && PL.me.bcs.IS.foods[i].number > 0)
             {
                 h++;
-                GameObject instcontrol = (GameObject)Instantiate(orgbtn.gameObject);
+                GameObject instcontrol = Instantiate(orgbtn.gameObject);
                 instcontrol.transform.SetParent(Itempp);
                 instcontrol.GetComponent<Image>().sprite = PublicResources.ICON_FOOD[i];
                 instcontrol.GetComponent<Image>().color = Color.white;
@@ -158,7 +158,7 @@ public class UI_WORKSTATION : MonoBehaviour
             if (!PL.me.bcs.IS.materials[i].empty && PL.me.bcs.IS.materials[i].number > 0)
             {
                 h++;
-                GameObject instcontrol = (GameObject)Instantiate(orgbtn.gameObject);
+                GameObject instcontrol = Instantiate(orgbtn.gameObject);
                 instcontrol.transform.SetParent(Itempp);
                 instcontrol.GetComponent<Image>().sprite = PublicResources.ICON_MATERIAL[i];
                 instcontrol.GetComponent<Image>().color = Color.white;
@@ -173,7 +173,7 @@ public class UI_WORKSTATION : MonoBehaviour
             if (!PL.me.bcs.IS.specials[i].empty && PL.me.bcs.IS.specials[i].type.isHave)
             {
                 h++;
-                GameObject instcontrol = (GameObject)Instantiate(orgbtn.gameObject);
+                GameObject instcontrol = Instantiate(orgbtn.gameObject);
                 instcontrol.transform.SetParent(Itempp);
                 instcontrol.GetComponent<Image>().sprite = PublicResources.ICON_SPECIAL[i];
                 instcontrol.GetComponent<Image>().color = Color.white;
@@ -187,7 +187,7 @@ public class UI_WORKSTATION : MonoBehaviour
             if (!PL.me.bcs.IS.weapons[i].empty && PL.me.bcs.IS.weapons[i].number > 0)
             {
                 h++;
-                GameObject instcontrol = (GameObject)Instantiate(orgbtn.gameObject);
+                GameObject instcontrol = Instantiate(orgbtn.gameObject);
                 instcontrol.transform.SetParent(Itempp);
                 instcontrol.GetComponent<Image>().sprite = PublicResources.ICON_WEAPON[i];
                 instcontrol.GetComponent<Image>().color = Color.white;
@@ -201,7 +201,7 @@ public class UI_WORKSTATION : MonoBehaviour
             if (!PL.me.bcs.IS.helmets[i].empty && PL.me.bcs.IS.helmets[i].number > 0)
             {
                 h++;
-                GameObject instcontrol = (GameObject)Instantiate(orgbtn.gameObject);
+                GameObject instcontrol = Instantiate(orgbtn.gameObject);
                 instcontrol.transform.SetParent(Itempp);
                 instcontrol.transform.FindChild("Text").GetComponent<Text>().text = "x" + PL.me.bcs.IS.helmets[i].number;
                 instcontrol.transform.FindChild("Text").GetComponent<Text>().color = TextColor;
@@ -215,7 +215,7 @@ public class UI_WORKSTATION : MonoBehaviour
             if (!PL.me.bcs.IS.ammors[i].empty && PL.me.bcs.IS.ammors[i].number > 0)
             {
                 h++;
-                GameObject instcontrol = (GameObject)Instantiate(orgbtn.gameObject);
+                GameObject instcontrol = Instantiate(orgbtn.gameObject);
                 instcontrol.transform.SetParent(Itempp);
                 instcontrol.transform.FindChild("Text").GetComponent<Text>().text = "x" + PL.me.bcs.IS.ammors[i].number;
                 instcontrol.transform.FindChild("Text").GetComponent<Text>().color = TextColor;
@@ -243,7 +243,7 @@ public class UI_WORKSTATION : MonoBehaviour
         if (ishc)
         {
             FormulaData fd = Data.Formula[pick_id];
-            bool flag = true;
+            bool hasAll = true;
             // Only ingredient types 0 and 1 are checked; any other type passes regardless of
             // stock.
             for (int i = 0; i < fd.ums.Length; i++)
@@ -256,20 +256,20 @@ public class UI_WORKSTATION : MonoBehaviour
                     case 0:
                         if (PL.me.bcs.IS.foods[tid].number < n)
                         {
-                            flag = false;
+                            hasAll = false;
                         }
                         break;
 
                     case 1:
                         if (PL.me.bcs.IS.materials[tid].number < n)
                         {
-                            flag = false;
+                            hasAll = false;
                         }
                         break;
                 }
             }
 
-            if (flag)
+            if (hasAll)
             {
                 MessageBox.Show("合成成功。");
                 // The product is added before ingredients are removed via negative AddItem counts.
@@ -290,7 +290,7 @@ public class UI_WORKSTATION : MonoBehaviour
         else
         {
             BuildData fd = Data.Build[pick_id];
-            bool flag = true;
+            bool hasAll = true;
             for (int i = 0; i < fd.ums.Length; i++)
             {
                 int type = fd.ums[i].type;
@@ -301,20 +301,20 @@ public class UI_WORKSTATION : MonoBehaviour
                     case 0:
                         if (PL.me.bcs.IS.foods[tid].number < n)
                         {
-                            flag = false;
+                            hasAll = false;
                         }
                         break;
 
                     case 1:
                         if (PL.me.bcs.IS.materials[tid].number < n)
                         {
-                            flag = false;
+                            hasAll = false;
                         }
                         break;
                 }
             }
 
-            if (flag)
+            if (hasAll)
             {
                 MessageBox.Show("建造成功。");
                 // Building flips its switch instead of adding an item.
